@@ -1,0 +1,15 @@
+using System.Security;
+using System.Runtime;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Runtime.ConstrainedExecution;
+
+internal unsafe partial class Module1
+    {
+    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
+    public static extern unsafe void* @new(uint p0);
+    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]  
+    public static extern unsafe void delete(void* p0);
+    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
+    public static extern unsafe void DeleteArray(void* p0);
+    }

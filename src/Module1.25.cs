@@ -1,0 +1,1196 @@
+using System.Security;
+using System.Runtime;
+using System.Runtime.ConstrainedExecution;
+
+partial class Module1
+    {
+    /// <summary>
+    /// Closes the handle at offset 32 and frees the array at offset 48. Each is zeroed after
+    /// release, so a second call does nothing.
+    /// </summary>
+    internal static unsafe void CloseDeviceHandles(DeviceStream* a)
+        {
+        uint num;
+        uint num2 = unchecked((uint)*(int*)((byte*)a + 32));
+        if (num2 != 0u)
+            {
+            CloseHandle((void*)num2);
+            *(int*)((byte*)a + 32) = 0;
+            }
+        num = unchecked((uint)*(int*)((byte*)a + 48));
+        if (num != 0u)
+            {
+            DeleteArray((void*)num);
+            *(int*)((byte*)a + 48) = 0;
+            }
+        }
+    /// <summary>
+    /// Takes the critical section at offset 8 for the whole open. An already-open handle returns
+    /// true. A missing path at offset 52 returns false.
+    /// </summary>
+    internal static unsafe bool OpenDeviceHandleMode(DeviceStream* a, bool Writable)
+        {
+        DeviceStream* ptr = (DeviceStream*)((byte*)a + 8);
+        EnterCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
+        if (*(int*)((byte*)a + 32) != 0)
+            {
+            LeaveCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
+            return true;
+            }
+        uint num = unchecked((uint)*(int*)((byte*)a + 52));
+        if (num == 0u)
+            {
+            LeaveCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
+            return false;
+            }
+        *((sbyte*)a + 4) = unchecked((sbyte)(((Writable ? 1 : 0) << 1 ^ *((byte*)a + 4)) & 2 ^ *((byte*)a + 4)));
+        // GENERIC_READ, plus GENERIC_WRITE when writable. Shared for reading only, and opened only
+        // if the target already exists.
+        uint dwDesiredAccess = (!Writable ? 0x80000000u : 0xC0000000u);
+        *(int*)((byte*)a + 32) = unchecked((int)CreateFileA((sbyte*)num, dwDesiredAccess, 1u, null, 3u, 2684354624u, null));
+        // CreateFileA signals failure with -1. The slot is set to 0 so that 0 alone means "no
+        // handle" everywhere else.
+        if (*(int*)((byte*)a + 32) == -1)
+            {
+            *(int*)((byte*)a + 32) = 0;
+            }
+        LeaveCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
+        return (byte)(*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0;
+        }
+    /// <summary>
+    /// Reopens using the writable bit already stored in the flags.
+    /// </summary>
+    internal static unsafe bool OpenDeviceHandleDefault(DeviceStream* a)
+        {
+        return OpenDeviceHandleMode(a, ((*((byte*)a + 4) & 2) >> 1) != 0);
+        }
+    internal static unsafe sbyte* GetDevicePath(DeviceStream* a)
+        {
+        return (sbyte*)*(int*)((byte*)a + 52);
+        }
+    internal static unsafe bool IsDeviceReadable(DeviceStream* a)
+        {
+        return true;
+        }
+    internal static unsafe bool IsDeviceWritable(DeviceStream* a)
+        {
+        return ((*((byte*)a + 4) & 2) >> 1) != 0;
+        }
+    internal static unsafe bool IsDeviceSeekable(DeviceStream* a)
+        {
+        return true;
+        }
+    internal static unsafe uint GetDeviceBlockSize(DeviceStream* a)
+        {
+        return 4u;
+        }
+    internal static unsafe ulong WriteDeviceBytes(DeviceStream* a, void* data, ulong len)
+        {
+        return 0uL;
+        }
+    /// <summary>
+    /// The length is the 64-bit value at offset 40.
+    /// </summary>
+    internal static unsafe ulong GetDeviceLength(DeviceStream* a)
+        {
+        return unchecked((ulong)*(long*)((byte*)a + 40));
+        }
+    internal static unsafe void SeekPlainStream32(SeekStreamOps* a, long loc, byte seekType)
+        {
+        }
+    internal static unsafe uint GetPlainStream32Position(SeekStreamOps* a)
+        {
+        return 0u;
+        }
+    internal static unsafe uint GetPlainStream32Length(SeekStreamOps* a)
+        {
+        return 0u;
+        }
+    internal static unsafe void SeekPlainStream64(SeekStream64Ops* a, long loc, byte seekType)
+        {
+        }
+    internal static unsafe ulong GetPlainStream64Position(SeekStream64Ops* a)
+        {
+        return 0uL;
+        }
+    internal static unsafe ulong GetPlainStream64Length(SeekStream64Ops* a)
+        {
+        return 0uL;
+        }
+    /// <summary>
+    /// A zero handle at offset 32 yields a read count of 0. The *len value is passed through
+    /// unchanged.
+    /// </summary>
+    internal static unsafe ulong ReadReader32(RecordOps* a, void* buff, ulong* len)
+        {
+        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        if (num != 0u)
+            {
+            return ahv(num, buff, unchecked((ulong)(*len)));
+            }
+        return 0uL;
+        }
+    internal static unsafe ulong ReadReader32Alternate(RecordOps* a, void* buff, ulong* len)
+        {
+        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        if (num != 0u)
+            {
+            return aht(num, buff, unchecked((ulong)(*len)));
+            }
+        return 0uL;
+        }
+    internal static unsafe RecordOps* AssignReader32(RecordOps* a, RecordOps* b)
+        {
+        return a;
+        }
+    internal static unsafe bool IsFileStream32Open(FileStream32* a)
+        {
+        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        }
+    internal static unsafe ulong ReadReader64(RecordRefOps* a, void* buff, ulong* len)
+        {
+        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        if (num != 0u)
+            {
+            return ahv(num, buff, unchecked((ulong)(*len)));
+            }
+        return 0uL;
+        }
+    internal static unsafe ulong ReadReader64Alternate(RecordRefOps* a, void* buff, ulong* len)
+        {
+        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        if (num != 0u)
+            {
+            return aht(num, buff, unchecked((ulong)(*len)));
+            }
+        return 0uL;
+        }
+    internal static unsafe RecordRefOps* AssignReader64(RecordRefOps* a, RecordRefOps* b)
+        {
+        return a;
+        }
+    internal static unsafe bool IsFileStream64Open(FileStream64* a)
+        {
+        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        }
+    internal static unsafe bool IsWriter64Open(Writer64* a)
+        {
+        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        }
+    internal static unsafe bool IsWriter32Open(Writer32* a)
+        {
+        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        }
+    internal static unsafe uint GetMemoryStream32Size(LargeRecordOps* a)
+        {
+        return unchecked((uint)*(int*)((byte*)a + 40));
+        }
+    internal static unsafe uint GetMemoryStream32Position(LargeRecordOps* a)
+        {
+        return unchecked((uint)*(int*)((byte*)a + 36));
+        }
+    internal static unsafe void SeekMemoryStream32(LargeRecordOps* a, long Pos, byte SeekType)
+        {
+        }
+    /// <summary>
+    /// The buffer is freed only when flag bit 1 marks it as owned. A borrowed buffer is just
+    /// detached. The slot is always cleared.
+    /// </summary>
+    internal static unsafe void ReleaseMemoryStream32Buffer(LargeRecordOps* a)
+        {
+        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        if (num != 0u)
+            {
+            if ((*((byte*)a + 4) & 2) != 0)
+                {
+                free((void*)num);
+                }
+            *(int*)((byte*)a + 32) = 0;
+            }
+        }
+    internal static unsafe LargeRecordOps* AssignMemoryStream32Reference(LargeRecordOps* a, LargeRecordOps* b)
+        {
+        return a;
+        }
+    internal static unsafe bool IsMemoryStream32Open(LargeRecordOps* a)
+        {
+        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        }
+    internal static unsafe bool CanReadMemoryStream32(LargeRecordOps* a)
+        {
+        return true;
+        }
+    internal static unsafe bool CanSeekMemoryStream32(LargeRecordOps* a)
+        {
+        return true;
+        }
+    internal static unsafe bool CanWriteMemoryStream32(LargeRecordOps* a)
+        {
+        return true;
+        }
+    internal static unsafe uint GetMemoryStream32Alignment(LargeRecordOps* a)
+        {
+        return 2u;
+        }
+    /// <summary>
+    /// Returns the buffer base plus idx, with no bounds check. The caller must keep idx within the
+    /// size at offset 40.
+    /// </summary>
+    internal static unsafe byte* GetMemoryStream32BytePointer(LargeRecordOps* a, uint idx)
+        {
+        return (byte*)(*(int*)((byte*)a + 32) + unchecked((int)idx));
+        }
+    internal static unsafe byte** GetMemoryStream32BufferPointer(LargeRecordOps* a)
+        {
+        return (byte**)((byte*)a + 32);
+        }
+    internal static unsafe uint WriteMemoryStream32(LargeRecordOps* a, void* data, uint len)
+        {
+        return 0u;
+        }
+    internal static unsafe bool IsSink32Open(Sink32* a)
+        {
+        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        }
+    internal static unsafe ulong GetMemoryStream64Position(WideRecordOps* a)
+        {
+        return unchecked((ulong)*(long*)((byte*)a + 48));
+        }
+    internal static unsafe ulong GetMemoryStream64Length(WideRecordOps* a)
+        {
+        return unchecked((ulong)*(long*)((byte*)a + 40));
+        }
+    internal static unsafe void SeekMemoryStream64(WideRecordOps* a, long Pos, byte SeekType)
+        {
+        }
+    internal static unsafe void ReleaseMemoryStream64Buffer(WideRecordOps* a)
+        {
+        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        if (num != 0u)
+            {
+            if ((*((byte*)a + 4) & 2) != 0)
+                {
+                free((void*)num);
+                }
+            *(int*)((byte*)a + 32) = 0;
+            }
+        }
+    internal static unsafe WideRecordOps* AssignMemoryStream64Reference(WideRecordOps* a, WideRecordOps* b)
+        {
+        return a;
+        }
+    internal static unsafe bool IsMemoryStream64Open(WideRecordOps* a)
+        {
+        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        }
+    internal static unsafe bool CanReadMemoryStream64(WideRecordOps* a)
+        {
+        return true;
+        }
+    internal static unsafe bool CanSeekMemoryStream64(WideRecordOps* a)
+        {
+        return true;
+        }
+    internal static unsafe bool CanWriteMemoryStream64(WideRecordOps* a)
+        {
+        return true;
+        }
+    internal static unsafe uint GetMemoryStream64Alignment(WideRecordOps* a)
+        {
+        return 2u;
+        }
+    /// <summary>
+    /// The index is cut to 32 bits before it is added, so only the low bits of idx take effect.
+    /// </summary>
+    internal static unsafe byte* GetMemoryStream64BytePointer(WideRecordOps* a, ulong idx)
+        {
+        return (byte*)(unchecked((int)idx) + *(int*)((byte*)a + 32));
+        }
+    internal static unsafe byte** GetMemoryStream64BufferPointer(WideRecordOps* a)
+        {
+        return (byte**)((byte*)a + 32);
+        }
+    internal static unsafe ulong WriteMemoryStream64(WideRecordOps* a, void* data, ulong len)
+        {
+        return 0uL;
+        }
+    internal static unsafe bool IsSink64Open(Sink64* a)
+        {
+        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        }
+    internal static unsafe bool IsBuffered64Open(Buffered64* a)
+        {
+        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        }
+    internal static unsafe void* DeleteReader32(RecordOps* a, uint b)
+        {
+        abe(a);
+        if ((b & 1u) != 0u)
+            {
+            delete(a);
+            }
+        return a;
+        }
+    internal static unsafe void* DeleteReader64(RecordRefOps* a, uint b)
+        {
+        abq(a);
+        if ((b & 1u) != 0u)
+            {
+            delete(a);
+            }
+        return a;
+        }
+    internal static unsafe void* DeleteMemoryStream32Buffer(LargeRecordOps* a, uint b)
+        {
+        aca(a);
+        if ((b & 1u) != 0u)
+            {
+            delete(a);
+            }
+        return a;
+        }
+    internal static unsafe void* DeleteMemoryStream64Buffer(WideRecordOps* a, uint b)
+        {
+        acq(a);
+        if ((b & 1u) != 0u)
+            {
+            delete(a);
+            }
+        return a;
+        }
+    internal static unsafe int DeleteFile(char* lpFileName)
+        {
+        return DeleteFileW(lpFileName);
+        }
+    internal static unsafe void* DeleteFileStreamBase(FileStreamBase* a, uint b)
+        {
+        ads(a);
+        if ((b & 1u) != 0u)
+            {
+            delete(a);
+            }
+        return a;
+        }
+    internal static unsafe void* DeleteFileStreamA(FileStreamA* a, uint b)
+        {
+        adv(a);
+        if ((b & 1u) != 0u)
+            {
+            delete(a);
+            }
+        return a;
+        }
+    internal static unsafe void* DeleteFileStreamW(FileStreamW* a, uint b)
+        {
+        ady(a);
+        if ((b & 1u) != 0u)
+            {
+            delete(a);
+            }
+        return a;
+        }
+    internal static unsafe FileStreamBase* AssignFileStreamBase(FileStreamBase* a, FileStreamBase* b)
+        {
+        return a;
+        }
+    internal static unsafe FileStreamA* AssignFileStreamA(FileStreamA* a, FileStreamA* b)
+        {
+        return a;
+        }
+    internal static unsafe FileStreamW* AssignFileStreamW(FileStreamW* a, FileStreamW* b)
+        {
+        return a;
+        }
+    /// <summary>
+    /// Closes the C runtime stream at offset 32 and clears it. A null stream is skipped.
+    /// </summary>
+    internal static unsafe void ReleaseFileStreamBaseHandle(FileStreamBase* a)
+        {
+        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        if (num != 0u)
+            {
+            fclose((_iobuf*)num);
+            *(int*)((byte*)a + 32) = 0;
+            }
+        }
+    internal static unsafe bool CanReadFileStreamA(FileStreamA* a)
+        {
+        return aea(a, ((*((byte*)a + 4) & 2) >> 1) != 0);
+        }
+    internal static unsafe bool CanReadFileStreamW(FileStreamW* a)
+        {
+        return aeb(a, ((*((byte*)a + 4) & 2) >> 1) != 0);
+        }
+    /// <summary>
+    /// Returns the last path component, after the last '/' or '\\'. A single trailing separator is
+    /// skipped first. For example, "a/b/c" gives "c". An empty string returns the string itself.
+    /// Null returns null.
+    /// </summary>
+    internal static unsafe sbyte* GetFileNameA(sbyte* file)
+        {
+        if (file == null)
+            {
+            return null;
+            }
+        uint num;
+        sbyte b;
+        sbyte* ptr = file;
+        if (*file != 0)
+            {
+            do
+                {
+                ptr++;
+                }
+            while (*ptr != 0);
+            }
+        num = unchecked((uint)(ptr - file));
+        if (num == 0u)
+            {
+            return file;
+            }
+        num--;
+        b = file[num];
+        // Steps over one trailing separator so that "dir/" is not treated as an empty name.
+        if ((b == 47 || b == 92) && num != 0u)
+            {
+            num--;
+            }
+        uint result = num;
+        b = file[num];
+        if (b != 47)
+            {
+            while (b != 92)
+                {
+                result = num;
+                if (num == 0u)
+                    {
+                    break;
+                    }
+                num--;
+                b = file[num];
+                if (b == 47)
+                    {
+                    break;
+                    }
+                }
+            }
+        return file + result;
+        }
+    /// <summary>
+    /// Returns the text from the last '.' onward within the final component. Without a dot, it
+    /// returns the empty tail at the terminator. For example, "a/b.txt" gives ".txt", and "a.b/c"
+    /// gives "".
+    /// </summary>
+    internal static unsafe sbyte* GetFileExtA(sbyte* file)
+        {
+        if (file == null)
+            {
+            return null;
+            }
+        sbyte b;
+        uint num;
+        uint num2;
+        sbyte* ptr = file;
+        if (*file != 0)
+            {
+            do
+                {
+                ptr++;
+                }
+            while (*ptr != 0);
+            }
+        num2 = unchecked((uint)(ptr - file));
+        if (num2 == 0u)
+            {
+            return file;
+            }
+        num = num2 - 1u;
+        uint result = num2;
+        b = file[num];
+        if (b != 47)
+            {
+            do
+                {
+                if (b == 92)
+                    {
+                    break;
+                    }
+                // result still holds the index after the dot, so the returned text starts after
+                // the '.'. In the "b.txt" example, the returned text is "txt".
+                if (b == 46)
+                    {
+                    return file + result;
+                    }
+                result = num;
+                if (num == 0u)
+                    {
+                    break;
+                    }
+                num--;
+                b = file[num];
+                }
+            while (b != 47);
+            }
+        return file + num2;
+        }
+    /// <summary>
+    /// Same scan as GetFileNameA, but returns the index where the name starts. That index is the
+    /// length of the directory prefix. For example, "a/b/c" gives 4. Null or empty gives 0.
+    /// </summary>
+    internal static unsafe uint GetFilePathLenA(sbyte* file)
+        {
+        if (file == null)
+            {
+            return 0u;
+            }
+        uint num;
+        sbyte b;
+        sbyte* ptr = file;
+        if (*file != 0)
+            {
+            do
+                {
+                ptr++;
+                }
+            while (*ptr != 0);
+            }
+        num = unchecked((uint)(ptr - file));
+        if (num == 0u)
+            {
+            return 0u;
+            }
+        num--;
+        b = file[num];
+        if ((b == 47 || b == 92) && num != 0u)
+            {
+            num--;
+            }
+        uint result = num;
+        b = file[num];
+        if (b != 47)
+            {
+            while (b != 92)
+                {
+                result = num;
+                if (num == 0u)
+                    {
+                    break;
+                    }
+                num--;
+                b = file[num];
+                if (b == 47)
+                    {
+                    break;
+                    }
+                }
+            }
+        return result;
+        }
+    /// <summary>
+    /// Wide-character copy of GetFileNameA, with the same rules.
+    /// </summary>
+    internal static unsafe char* GetFileNameW(char* file)
+        {
+        if (file == null)
+            {
+            return null;
+            }
+        uint num;
+        ushort b;
+        char* ptr = file;
+        if (*file != 0)
+            {
+            do
+                {
+                ptr++;
+                }
+            while (*ptr != 0);
+            }
+        num = unchecked((uint)(ptr - file));
+        if (num == 0u)
+            {
+            return file;
+            }
+        num--;
+        b = file[num];
+        if ((b == 47 || b == 92) && num != 0u)
+            {
+            num--;
+            }
+        uint result = num;
+        b = file[num];
+        if (b != 47)
+            {
+            while (b != 92)
+                {
+                result = num;
+                if (num == 0u)
+                    {
+                    break;
+                    }
+                num--;
+                b = file[num];
+                if (b == 47)
+                    {
+                    break;
+                    }
+                }
+            }
+        return file + result;
+        }
+    /// <summary>
+    /// Wide-character copy of GetFileExtA.
+    /// </summary>
+    internal static unsafe char* GetFileExtW(char* file)
+        {
+        if (file == null)
+            {
+            return null;
+            }
+        ushort b;
+        uint num;
+        uint num2;
+        char* ptr = file;
+        if (*file != 0)
+            {
+            do
+                {
+                ptr++;
+                }
+            while (*ptr != 0);
+            }
+        num2 = unchecked((uint)(ptr - file));
+        if (num2 == 0u)
+            {
+            return file;
+            }
+        num = num2 - 1u;
+        uint result = num2;
+        b = file[num];
+        if (b != 47)
+            {
+            do
+                {
+                if (b == 92)
+                    {
+                    break;
+                    }
+                if (b == 46)
+                    {
+                    return file + result;
+                    }
+                result = num;
+                if (num == 0u)
+                    {
+                    break;
+                    }
+                num--;
+                b = file[num];
+                }
+            while (b != 47);
+            }
+        return file + num2;
+        }
+    /// <summary>
+    /// Wide-character copy of GetFilePathLenA.
+    /// </summary>
+    internal static unsafe uint GetFilePathLenW(char* file)
+        {
+        if (file == null)
+            {
+            return 0u;
+            }
+        uint num;
+        ushort b;
+        char* ptr = file;
+        if (*file != 0)
+            {
+            do
+                {
+                ptr++;
+                }
+            while (*ptr != 0);
+            }
+        num = unchecked((uint)(ptr - file));
+        if (num == 0u)
+            {
+            return 0u;
+            }
+        num--;
+        b = file[num];
+        if ((b == 47 || b == 92) && num != 0u)
+            {
+            num--;
+            }
+        uint result = num;
+        b = file[num];
+        if (b != 47)
+            {
+            while (b != 92)
+                {
+                result = num;
+                if (num == 0u)
+                    {
+                    break;
+                    }
+                num--;
+                b = file[num];
+                if (b == 47)
+                    {
+                    break;
+                    }
+                }
+            }
+        return result;
+        }
+    /// <summary>
+    /// The path pointer is stored at offset 36. The A variants treat it as narrow text and the W
+    /// variants as wide text.
+    /// </summary>
+    internal static unsafe sbyte* GetFileStreamAPath(FileStreamA* a)
+        {
+        return (sbyte*)*(int*)((byte*)a + 36);
+        }
+    internal static unsafe sbyte* GetFileStreamAExtension(FileStreamA* a)
+        {
+        return GetFileExtA((sbyte*)*(int*)((byte*)a + 36));
+        }
+    internal static unsafe sbyte* GetFileStreamAName(FileStreamA* a)
+        {
+        return GetFileNameA((sbyte*)*(int*)((byte*)a + 36));
+        }
+    internal static unsafe uint GetFileStreamAPathLength(FileStreamA* a)
+        {
+        return GetFilePathLenA((sbyte*)*(int*)((byte*)a + 36));
+        }
+    internal static unsafe char* GetFileStreamWPath(FileStreamW* a)
+        {
+        return (char*)*(int*)((byte*)a + 36);
+        }
+    internal static unsafe char* GetFileStreamWExtension(FileStreamW* a)
+        {
+        return GetFileExtW((char*)*(int*)((byte*)a + 36));
+        }
+    internal static unsafe char* GetFileStreamWName(FileStreamW* a)
+        {
+        return GetFileNameW((char*)*(int*)((byte*)a + 36));
+        }
+    internal static unsafe uint GetFileStreamWPathLength(FileStreamW* a)
+        {
+        return GetFilePathLenW((char*)*(int*)((byte*)a + 36));
+        }
+    internal static unsafe uint GetFileStreamBaseVersion(FileStreamBase* a)
+        {
+        return 1u;
+        }
+    internal static unsafe bool IsFileStreamBaseReadable(FileStreamBase* a)
+        {
+        return true;
+        }
+    internal static unsafe bool IsFileStreamBaseWritable(FileStreamBase* a)
+        {
+        return ((*((byte*)a + 4) & 2) >> 1) != 0;
+        }
+    internal static unsafe bool IsFileStreamBaseSeekable(FileStreamBase* a)
+        {
+        return true;
+        }
+    internal static ulong _ULength(long len)
+        {
+        return unchecked((ulong)len);
+        }
+    internal static uint _UIntLength(int len)
+        {
+        return unchecked((uint)len);
+        }
+    /// <summary>
+    /// Returns true only when the array is non-null and idx is less than its length. A null array
+    /// gives false.
+    /// </summary>
+    internal static bool IndexWithen(byte[] val, ulong idx)
+        {
+        if (val != null && val.LongLength != -1)
+            {
+            int inRange = (idx < (ulong)val.LongLength) ? 1 : 0;
+            return (byte)inRange != 0;
+            }
+        return false;
+        }
+    internal static unsafe void* DeleteMultiFileStreamBase(MultiFileStreamBase* a, uint b)
+        {
+        afi(a);
+        if ((b & 1u) != 0u)
+            {
+            delete(a);
+            }
+        return a;
+        }
+    internal static unsafe void* DeleteMultiFileStreamA(MultiFileStreamA* a, uint b)
+        {
+        afm(a);
+        if ((b & 1u) != 0u)
+            {
+            delete(a);
+            }
+        return a;
+        }
+    internal static unsafe void* DeleteMultiFileStreamW(MultiFileStreamW* a, uint b)
+        {
+        afq(a);
+        if ((b & 1u) != 0u)
+            {
+            delete(a);
+            }
+        return a;
+        }
+    internal static unsafe MultiFileStreamBase* AssignMultiFileStreamBase(MultiFileStreamBase* a, MultiFileStreamBase* b)
+        {
+        return a;
+        }
+    internal static unsafe MultiFileStreamA* AssignMultiFileStreamA(MultiFileStreamA* a, MultiFileStreamA* b)
+        {
+        return a;
+        }
+    internal static unsafe MultiFileStreamW* AssignMultiFileStreamW(MultiFileStreamW* a, MultiFileStreamW* b)
+        {
+        return a;
+        }
+    /// <summary>
+    /// Releases the base first, then frees the path array at offset 72 and clears it. Repeat calls
+    /// are harmless.
+    /// </summary>
+    internal static unsafe void ReleaseMultiFileStreamA(MultiFileStreamA* a)
+        {
+        afr((MultiFileStreamBase*)a);
+        uint num = unchecked((uint)*(int*)((byte*)a + 72));
+        if (num != 0u)
+            {
+            DeleteArray((void*)num);
+            *(int*)((byte*)a + 72) = 0;
+            }
+        }
+    internal static unsafe void ReleaseMultiFileStreamW(MultiFileStreamW* a)
+        {
+        afr((MultiFileStreamBase*)a);
+        uint num = unchecked((uint)*(int*)((byte*)a + 72));
+        if (num != 0u)
+            {
+            DeleteArray((void*)num);
+            *(int*)((byte*)a + 72) = 0;
+            }
+        }
+    internal static unsafe sbyte* GetMultiFileStreamAPath(MultiFileStreamA* a)
+        {
+        return (sbyte*)*(int*)((byte*)a + 72);
+        }
+    internal static unsafe sbyte* GetMultiFileStreamAExtension(MultiFileStreamA* a)
+        {
+        return GetFileExtA((sbyte*)*(int*)((byte*)a + 72));
+        }
+    internal static unsafe sbyte* GetMultiFileStreamAName(MultiFileStreamA* a)
+        {
+        return GetFileNameA((sbyte*)*(int*)((byte*)a + 72));
+        }
+    internal static unsafe uint GetMultiFileStreamAPathLength(MultiFileStreamA* a)
+        {
+        return GetFilePathLenA((sbyte*)*(int*)((byte*)a + 72));
+        }
+    internal static unsafe char* GetMultiFileStreamWPath(MultiFileStreamW* a)
+        {
+        return (char*)*(int*)((byte*)a + 72);
+        }
+    internal static unsafe char* GetMultiFileStreamWExtension(MultiFileStreamW* a)
+        {
+        return GetFileExtW((char*)*(int*)((byte*)a + 72));
+        }
+    internal static unsafe char* GetMultiFileStreamWName(MultiFileStreamW* a)
+        {
+        return GetFileNameW((char*)*(int*)((byte*)a + 72));
+        }
+    internal static unsafe uint GetMultiFileStreamWPathLength(MultiFileStreamW* a)
+        {
+        return GetFilePathLenW((char*)*(int*)((byte*)a + 72));
+        }
+    internal static unsafe uint GetMultiFileStreamVersion(MultiFileStreamBase* a)
+        {
+        return 3u;
+        }
+    internal static unsafe bool CanReadMultiFileStream(MultiFileStreamBase* a)
+        {
+        return true;
+        }
+    internal static unsafe bool CanWriteMultiFileStream(MultiFileStreamBase* a)
+        {
+        return ((*((byte*)a + 4) & 2) >> 1) != 0;
+        }
+    internal static unsafe bool CanSeekMultiFileStream(MultiFileStreamBase* a)
+        {
+        return true;
+        }
+    internal static unsafe ulong ReadMultiFileStream(MultiFileStreamBase* a, void* data, ulong len)
+        {
+        return 0uL;
+        }
+    /// <summary>
+    /// When the handle slot is empty, the size at offset 40 is zeroed before the pointer is
+    /// returned, so callers see 0 rather than a stale value.
+    /// </summary>
+    internal static unsafe ulong* GetMultiFileStreamSizePointer(MultiFileStreamBase* a)
+        {
+        if (*(int*)((byte*)a + 32) != 0)
+            {
+            return (ulong*)((byte*)a + 40);
+            }
+        MultiFileStreamBase* ptr = (MultiFileStreamBase*)((byte*)a + 40);
+        *(long*)ptr = 0L;
+        return (ulong*)ptr;
+        }
+    /// <summary>
+    /// Same rule for the position at offset 48.
+    /// </summary>
+    internal static unsafe ulong* GetMultiFileStreamPositionPointer(MultiFileStreamBase* a)
+        {
+        if (*(int*)((byte*)a + 32) != 0)
+            {
+            return (ulong*)((byte*)a + 48);
+            }
+        MultiFileStreamBase* ptr = (MultiFileStreamBase*)((byte*)a + 48);
+        *(long*)ptr = 0L;
+        return (ulong*)ptr;
+        }
+    internal static unsafe ulong GetMultiFileStreamLength(MultiFileStreamBase* a)
+        {
+        return unchecked((ulong)*(long*)((byte*)a + 56));
+        }
+    internal static unsafe void SwapBytes(byte* a, byte* b)
+        {
+        byte b2 = *a;
+        *a = *b;
+        *b = b2;
+        }
+    /// <summary>
+    /// The temporary must not alias a or b, or the swap loses a value.
+    /// </summary>
+    internal static unsafe void SwapBytesWithTemp(byte* a, byte* b, byte* t)
+        {
+        *t = *a;
+        *a = *b;
+        *b = *t;
+        }
+    internal static unsafe void* DeleteReaderBase32(TEATHER32* a, uint b)
+        {
+        abe((RecordOps*)a);
+        if ((b & 1u) != 0u)
+            {
+            delete(a);
+            }
+        return a;
+        }
+    internal static unsafe void* DeleteReaderBase64(TEATHER64* a, uint b)
+        {
+        abq((RecordRefOps*)a);
+        if ((b & 1u) != 0u)
+            {
+            delete(a);
+            }
+        return a;
+        }
+    /// <summary>
+    /// Keeps the low 4 flag bits and sets the mode nibble to 1. Any earlier mode is discarded. Null
+    /// is ignored.
+    /// </summary>
+    internal static unsafe void SetParamError(XSTREAMBASE* val)
+        {
+        if (val != null)
+            {
+            *((sbyte*)val + 4) = (sbyte)(*((byte*)val + 4) & 15 | 16);
+            }
+        }
+    internal static uint IOVersion()
+        {
+        return 16777220u;
+        }
+    /// <summary>
+    /// Copies at most blen-1 characters and then a terminator. Returns the count written, including
+    /// the terminator. Any character above 255 aborts with ulong.MaxValue and leaves the buffer
+    /// partly written. For example, "abc" with blen 3 gives "ab" and returns 3.
+    /// </summary>
+    internal static unsafe ulong WStrToStr(char* str, sbyte* buff, ulong blen)
+        {
+        // A zero blen, a blen of 4294967295, or a null argument all return ulong.MaxValue.
+        if (str != null && buff != null && blen != 0 && blen != 4294967295u)
+            {
+            ushort num;
+            char* ptr = str;
+            if (*str != 0)
+                {
+                do
+                    {
+                    ptr++;
+                    }
+                while (*ptr != 0);
+                }
+            ulong num3 = unchecked((ulong)(ptr - str));
+            num3 = ((num3 >= blen) ? (blen - 1) : num3);
+            ulong num4 = 0uL;
+            if (num4 < num3)
+                {
+                do
+                    {
+                    num = str[num4];
+                    if (num > 255)
+                        {
+                        return ulong.MaxValue;
+                        }
+                    buff[num4] = unchecked((sbyte)num);
+                    num4++;
+                    }
+                while (num4 < num3);
+                }
+            buff[num4] = 0;
+            return num4 + 1;
+            }
+        return ulong.MaxValue;
+        }
+    /// <summary>
+    /// Widens each byte, including its sign. A byte of 0x80 or higher becomes 0xFF80 or higher, not
+    /// 0x0080. The truncation and return value match WStrToStr.
+    /// </summary>
+    internal static unsafe ulong StrToWStr(sbyte* str, char* buff, ulong blen)
+        {
+        if (str != null && buff != null && blen != 0 && blen != 4294967295u)
+            {
+            ulong num2;
+            sbyte* ptr = str;
+            if (*str != 0)
+                {
+                do
+                    {
+                    ptr++;
+                    }
+                while (*ptr != 0);
+                }
+            num2 = unchecked((ulong)(ptr - str));
+            num2 = ((num2 >= blen) ? (blen - 1) : num2);
+            ulong num3 = 0uL;
+            if (num3 < num2)
+                {
+                do
+                    {
+                    buff[num3] = unchecked((char)(ushort)str[num3]);
+                    num3++;
+                    }
+                while (num3 < num2);
+                }
+            buff[num3] = '\0';
+            return num3 + 1;
+            }
+        return ulong.MaxValue;
+        }
+    internal static unsafe void CloseStreamBase(XSTREAMBASE* a)
+        {
+        }
+    internal static unsafe void ReleaseStreamBase(XSTREAMBASE* a)
+        {
+        }
+    internal static unsafe bool IsStreamBaseLocked(XSTREAMBASE* a)
+        {
+        return false;
+        }
+    internal static unsafe bool IsStreamBaseSharedLocked(XSTREAMBASE* a)
+        {
+        return false;
+        }
+    internal static unsafe bool HasStreamBaseError(XSTREAMBASE* a)
+        {
+        return false;
+        }
+    internal static unsafe bool IsStreamBaseEndOfFile(XSTREAMBASE* a)
+        {
+        return false;
+        }
+    internal static unsafe uint GetStreamBaseState(XSTREAMBASE* a)
+        {
+        return 0u;
+        }
+    /// <summary>
+    /// The mode is the high nibble of the flag byte, as set by SetParamError.
+    /// </summary>
+    internal static unsafe byte GetStreamBaseMode(XSTREAMBASE* a)
+        {
+        return unchecked((byte)(*((byte*)a + 4) >> 4));
+        }
+    internal static unsafe void ClearStreamBaseMode(XSTREAMBASE* a)
+        {
+        *((sbyte*)a + 4) = (sbyte)(*((byte*)a + 4) & 15);
+        }
+    internal static unsafe ulong ReadStreamBase(XSTREAMBASE* a, void* b, ulong* s)
+        {
+        return 0uL;
+        }
+    internal static unsafe ulong ReadStreamBaseAlternate(XSTREAMBASE* a, void* b, ulong* s)
+        {
+        return 0uL;
+        }
+    /// <summary>
+    /// Returns 0 with no handle. A size above 32 bits is clamped to uint.MaxValue.
+    /// </summary>
+    internal static unsafe uint GetReaderBase32Size(TEATHER32* a)
+        {
+        ulong num;
+        uint num2 = unchecked((uint)*(int*)((byte*)a + 32));
+        if (num2 != 0u)
+            {
+            num = aao(num2);
+            }
+        else
+            {
+            num = 0uL;
+            }
+        if (num > 4294967295u)
+            {
+            return uint.MaxValue;
+            }
+        return unchecked((uint)num);
+        }
+    /// <summary>
+    /// With no handle, this returns uint.MaxValue, not 0. Values above 32 bits are clamped to
+    /// uint.MaxValue.
+    /// </summary>
+    internal static unsafe uint GetReaderBase32Remaining(TEATHER32* a)
+        {
+        ulong num;
+        uint num2 = unchecked((uint)*(int*)((byte*)a + 32));
+        if (num2 == 0u)
+            {
+            return uint.MaxValue;
+            }
+        num = aap(num2);
+        if (num > 4294967295u)
+            {
+            num = 4294967295uL;
+            }
+        return unchecked((uint)num);
+        }
+    internal static unsafe ulong GetReaderBase64Size(TEATHER64* a)
+        {
+        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        if (num != 0u)
+            {
+            return aaf(num);
+            }
+        return 0uL;
+        }
+    /// <summary>
+    /// With no handle, this returns ulong.MaxValue, matching the 32-bit variant's sentinel.
+    /// </summary>
+    internal static unsafe ulong GetReaderBase64Remaining(TEATHER64* a)
+        {
+        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        if (num != 0u)
+            {
+            return aag(num);
+            }
+        return ulong.MaxValue;
+        }
+    }

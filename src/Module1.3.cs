@@ -1,0 +1,72 @@
+using System;
+using System.Diagnostics;
+using System.Security;
+using System.Runtime;
+using System.Runtime.ConstrainedExecution;
+
+internal unsafe partial class Module1
+    {
+    /// <summary>
+    /// Startup runs when td() holds and ho is still false. It also runs when te() holds, hq is
+    /// false and native startup is still uninitialized.
+    /// </summary>
+    internal static bool ShouldRunStartup()
+        {
+        return unchecked((byte)((td() && !ho || te() && !hq && __native_startup_state == __enative_startup_state.__uninitialized) ? 1 : 0)) != 0;
+        }
+    internal static bool IsInitialized()
+        {
+        return hp;
+        }
+    /// <summary>
+    /// The Reset* and Clear* helpers below return the shutdown bookkeeping to its idle values. This
+    /// lets a later load start from a known state.
+    /// </summary>
+    internal static void ResetExitRegistered()
+        {
+        ExitRegistered = 0;
+        }
+    internal static void ResetExitGuard()
+        {
+        ExitGuard = 0;
+        }
+    internal static void ClearProcessExitPending()
+        {
+        ProcessExitPending = false;
+        }
+    internal static void ResetUnloadProgress()
+        {
+        UnloadProgress = d.Progress.State.NotInUse;
+        }
+    internal static void ResetShutdownProgress()
+        {
+        ShutdownProgress = d.Progress.State.NotInUse;
+        }
+    internal static void ResetThreadProgress()
+        {
+        ThreadProgress = d.Progress.State.NotInUse;
+        }
+    internal static void ResetInitProgress()
+        {
+        InitProgress = d.Progress.State.NotInUse;
+        }
+    /// <summary>
+    /// Stores the failure text in the handle slot before calling th(). Any load-exception path that
+    /// reads the slot then reports this text.
+    /// </summary>
+    internal static void ReportAppDomainInitFailure(d.LanguageSupport* a)
+        {
+        SetHandleMessage((GcHandleSlot*)a, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        th();
+        }
+    /// <summary>
+    /// Records the failure text first, so a throw during uninitializer registration is reported
+    /// with it. Then registers OnAppDomainUnload.
+    /// </summary>
+    [DebuggerStepThrough]
+    internal static void ReportUnloadRegistrationFailure(d.LanguageSupport* a)
+        {
+        SetHandleMessage((GcHandleSlot*)a, "The C++ module failed to load during registration for the unload events.\n");
+        RegisterModuleUninitializer(OnAppDomainUnload);
+        }
+    }

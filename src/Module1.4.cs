@@ -1,0 +1,163 @@
+using System;
+using System.Diagnostics;
+using System.Security;
+using System.Runtime;
+using System.Runtime.InteropServices;
+using System.Runtime.ConstrainedExecution;
+
+internal unsafe partial class Module1
+    {
+    internal static void RunAppExitCallback()
+        {
+        _app_exit_callback();
+        }
+    /// <summary>
+    /// Runs the exit callback and clears ho. If hz is set, it runs the C runtime exit and resets
+    /// native startup state, so a later load can initialize again. The cookie is ignored, and the
+    /// method always returns 0.
+    /// </summary>
+    internal static int ShutdownRuntime(void* cookie)
+        {
+        _exit_callback();
+        ho = false;
+        if (hz)
+            {
+            _cexit();
+            __native_startup_state = __enative_startup_state.__uninitialized;
+            hz = false;
+            }
+        hq = false;
+        return 0;
+        }
+    /// <summary>
+    /// Runs at most once per domain. ExitRegistered must be set, and the Interlocked exchange on
+    /// ExitGuard lets only the first caller through. The caller that drops hr to zero also runs
+    /// tz() after the exit callback.
+    /// </summary>
+    [PrePrepareMethod, ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    internal static void OnAppDomainUnload(
+    object source,
+    EventArgs arguments
+    )
+        {
+        if (ExitRegistered != 0 && System.Threading.Interlocked.Exchange(ref ExitGuard, 1) == 0)
+            {
+            // The decrement is taken before the callback, so only the caller that brings the count
+            // to zero runs tz().
+            bool flag = System.Threading.Interlocked.Decrement(ref hr) == 0;
+            _app_exit_callback();
+            if (flag)
+                {
+                tz();
+                }
+            }
+        }
+    /// <summary>
+    /// Undoes the reference taken in LoadLanguageSupport. Any exception thrown during cleanup is
+    /// wrapped together with the original load failure, so neither is lost.
+    /// </summary>
+    [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    [DebuggerStepThrough] internal static void CleanupAfterLoadFailure(d.LanguageSupport* a, Exception innerException)
+        {
+        try
+            {
+            bool flag = System.Threading.Interlocked.Decrement(ref hr) == 0;
+            RunAppExitCallback();
+            if (flag)
+                {
+                tz();
+                }
+            }
+        catch (System.Exception exception)
+            {
+            ThrowNestedModuleLoadException(innerException, exception);
+            }
+        }
+    /// <summary>
+    /// Sets the default failure text, takes a reference on hr, then runs tw(a). On failure, cleanup
+    /// runs only if the reference was taken. The stored message is then rethrown as a module load
+    /// exception.
+    /// </summary>
+    [DebuggerStepThrough] [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
+    internal static void LoadLanguageSupport(d.LanguageSupport* a)
+        {
+        bool flag = false;
+        System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
+        try
+            {
+            SetHandleMessage((GcHandleSlot*)a, "The C++ module failed to load.\n");
+            System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
+            try
+                {
+                }
+            finally
+                {
+                System.Threading.Interlocked.Increment(ref hr);
+                flag = true;
+                }
+            tw(a);
+            }
+        catch (System.Exception exception)
+            {
+            if (flag)
+                {
+                CleanupAfterLoadFailure(a, exception);
+                }
+            string message = GetHandleMessage((GcHandleSlot*)a);
+            ThrowModuleLoadException(message, exception);
+            }
+        }
+    /// <summary>
+    /// Allocates a GC handle into the context slot. DetachContext must later free it.
+    /// </summary>
+    internal static d.LanguageSupport* AttachContext(d.LanguageSupport* a)
+        {
+        AllocGcHandle((GcHandleSlot*)a);
+        return a;
+        }
+    internal static void DetachContext(d.LanguageSupport* a)
+        {
+        FreeGcHandle((GcHandleSlot*)a);
+        }
+    /// <summary>
+    /// Allocates an empty normal handle and stores it in the first 4 bytes of the slot. The slot
+    /// holds 32 bits, so the handle value is kept as an int.
+    /// </summary>
+    [DebuggerStepThrough] internal static GcHandleSlot* AllocGcHandle(GcHandleSlot* a)
+        {
+        GCHandle handle = GCHandle.Alloc(null);
+        var handlePointer = (IntPtr)handle;
+        *(int*)a = (int)handlePointer.ToPointer();
+        return a;
+        }
+    /// <summary>
+    /// Frees the handle and zeroes the slot. The slot must hold a live handle from AllocGcHandle,
+    /// and it must not be freed twice.
+    /// </summary>
+    [DebuggerStepThrough] internal static void FreeGcHandle(GcHandleSlot* a)
+        {
+        var handlePointer = new IntPtr(*(int*)a);
+        GCHandle gCHandle = (GCHandle)handlePointer;
+        gCHandle.Free();
+        *(int*)a = 0;
+        }
+    /// <summary>
+    /// Replaces the handle's target with the message. The handle must already have been allocated.
+    /// </summary>
+    [DebuggerStepThrough] internal static GcHandleSlot* SetHandleMessage(GcHandleSlot* a, string MessageString)
+        {
+        var handlePointer = new IntPtr(*(int*)a);
+        GCHandle gCHandle = (GCHandle)handlePointer;
+        gCHandle.Target = MessageString;
+        return a;
+        }
+    /// <summary>
+    /// Returns the current target as a string. This is null if no message was set.
+    /// </summary>
+    internal static string GetHandleMessage(GcHandleSlot* a)
+        {
+        var handlePointer = new IntPtr(*(int*)a);
+        GCHandle gCHandle = (GCHandle)handlePointer;
+        return (string)gCHandle.Target;
+        }
+    }

@@ -1,0 +1,94 @@
+namespace XIO
+{
+	[System.Diagnostics.DebuggerStepThrough]
+	unsafe public sealed class FileStream : XSTREAM64
+	{
+		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+		public bool Reopen([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool Writable)
+		{
+			global::XSTREAMBASE* io = ioHandle;
+			return io != null ? Module1.ReopenFileStreamW((FileStreamW*)io, Writable) : false;
+		}
+
+		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+		public bool Reopen()
+		{
+			global::XSTREAMBASE* io = ioHandle;
+			return io != null ? Module1.CanReadFileStreamW((FileStreamW*)io) : false;
+		}
+
+		/// <summary>
+		/// The name is a null-terminated wide string whose pointer is held in the 10th 32-bit slot
+		/// of the native object. The slot index depends on the native layout.
+		/// </summary>
+		public string Name
+		{
+			get
+			{
+				global::XSTREAMBASE* io = ioHandle;
+				if (io != null)
+				{
+					unsafe
+					{
+						// The string is copied, so the result does not depend on the lifetime of
+						// the native buffer.
+						return new string((char*)(*((uint*)io + 9)));
+					}
+				}
+				else return null;
+			}
+		}
+
+		public string ShortName
+		{
+			get
+			{
+				global::XSTREAMBASE* io = ioHandle;
+				if (io != null)
+				{
+					unsafe
+					{
+						return new string(Module1.GetFileNameW(*((char**)io + 9)));
+					}
+				}
+				else return null;
+			}
+		}
+
+		public string FileExt
+		{
+			get
+			{
+				global::XSTREAMBASE* io = ioHandle;
+				if (io != null)
+				{
+					unsafe
+					{
+						return new string(Module1.GetFileExtW(*((char**)io + 9)));
+					}
+				}
+				else return null;
+			}
+		}
+
+		/// <summary>
+		/// Keeps only the first len characters of the full name, as measured by the native
+		/// path-length helper.
+		/// </summary>
+		public string FilePath
+		{
+			get
+			{
+				char* wchar_tPtr;
+				{
+					global::XSTREAMBASE* io = ioHandle;
+					if (io == null) return null;
+					wchar_tPtr = *((char**)io + 9);
+				}
+
+				var len = (uint)Module1.GetFilePathLenW(wchar_tPtr);
+				return new string(wchar_tPtr, 0, (int)len);
+			}
+		}
+	}
+}

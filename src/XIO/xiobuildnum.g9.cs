@@ -1,0 +1,105 @@
+namespace XIO
+{
+	[System.Diagnostics.DebuggerStepThrough]
+	unsafe public sealed class MultiFileStream : XSTREAM64
+	{
+		/// <summary>
+		/// For this stream type the name pointer sits in the 19th 32-bit slot, not the 10th.
+		/// </summary>
+		public string Name
+		{
+			get
+			{
+				global::XSTREAMBASE* io = ioHandle;
+				if (io != null)
+				{
+					unsafe
+					{
+						return new string((char*)(*((uint*)io + 18)));
+					}
+				}
+				else return null;
+			}
+		}
+
+		public string ShortName
+		{
+			get
+			{
+				global::XSTREAMBASE* io = ioHandle;
+				if (io != null)
+				{
+					unsafe
+					{
+						return new string(Module1.GetFileNameW(*((char**)io + 18)));
+					}
+				}
+				else return null;
+			}
+		}
+
+		public string FileExt
+		{
+			get
+			{
+				global::XSTREAMBASE* io = ioHandle;
+				if (io != null)
+				{
+					unsafe
+					{
+						return new string(Module1.GetFileExtW(*((char**)io + 18)));
+					}
+				}
+				else return null;
+			}
+		}
+
+		/// <summary>
+		/// Keeps only the first len characters of the full name, as measured by the native
+		/// path-length helper.
+		/// </summary>
+		public string FilePath
+		{
+			get
+			{
+				char* wchar_tPtr;
+				{
+					global::XSTREAMBASE* io = ioHandle;
+					if (io == null) return null;
+					wchar_tPtr = *((char**)io + 18);
+				}
+
+				var len = (uint)Module1.GetFilePathLenW(wchar_tPtr);
+				return new string(wchar_tPtr, 0, (int)len);
+			}
+		}
+
+		/// <summary>
+		/// Reads a 64-bit value through a pointer that the native helper returns, and reinterprets
+		/// it as unsigned.
+		/// </summary>
+		public ulong PartitionSize
+		{
+			get
+			{
+				unsafe
+				{
+					global::XSTREAMBASE* io = ioHandle;
+					return io != null ? (ulong)(*(long*)Module1.GetMultiFileStreamSizePointer((MultiFileStreamBase*)io)) : (ulong)0;
+				}
+			}
+		}
+
+		public ulong FileCount
+		{
+			get
+			{
+				unsafe
+				{
+					global::XSTREAMBASE* io = ioHandle;
+					return io != null ? (ulong)(*(long*)Module1.GetMultiFileStreamPositionPointer((MultiFileStreamBase*)io)) : (ulong)0;
+				}
+			}
+		}
+	}
+}
