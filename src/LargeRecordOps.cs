@@ -10,7 +10,7 @@ internal struct LargeRecordOps
 	[System.Runtime.CompilerServices.SpecialName]
 	public unsafe static void Assign(LargeRecordOps* a, LargeRecordOps* b)
 	{
-		Module1.AssignLargeRecord(a, b);
+		Module1.AssignMemoryStream32Reference(a, b);
 	}
 
 	/// <summary>

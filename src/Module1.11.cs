@@ -10,12 +10,12 @@ internal unsafe partial class Module1
     /// Pointers stored encoded must be decoded with _decode_pointer before use. _encoded_null gives
     /// the encoded form of null for comparisons.
     /// </summary>
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
+    [DllImport("xiocrt", EntryPoint="_encode_pointer", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
     public static extern unsafe void* _encode_pointer(void* p0);
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
+    [DllImport("xiocrt", EntryPoint="_decode_pointer", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
     public static extern unsafe void* _decode_pointer(void* p0);
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
+    [DllImport("xiocrt", EntryPoint="_encoded_null", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
     public static extern unsafe void* _encoded_null();
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
+    [DllImport("xiocrt", EntryPoint="__FrameUnwindFilter", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
     public static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
     }

@@ -21,12 +21,12 @@ internal unsafe partial class Module1
     /// <summary>
     /// ThisCall on the exception object. It returns its message text.
     /// </summary>
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
+    [DllImport("xiocrt", EntryPoint="_amsg_exit", CallingConvention=CallingConvention.Cdecl, SetLastError=true)]
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void _amsg_exit(int p0);
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern void __security_init_cookie();
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
+    [DllImport("xiocrt", EntryPoint="GetExceptionMessage", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe sbyte* GetExceptionMessage(StandardLibrary.exception* p0);
     }

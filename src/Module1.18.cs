@@ -9,6 +9,6 @@ internal unsafe partial class Module1
     /// <summary>
     /// C runtime open with a narrow path. It returns null on failure.
     /// </summary>
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("xiocrt", EntryPoint="fopen", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe _iobuf* fopen(sbyte* p0, sbyte* p1);
     }

@@ -9,6 +9,6 @@ internal unsafe partial class Module1
     /// <summary>
     /// Deletes the named file. A return of 0 means success.
     /// </summary>
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("xiocrt", EntryPoint="remove", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe int @remove(sbyte* p0);
     }

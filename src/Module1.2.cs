@@ -7,7 +7,7 @@ using System.Runtime.ConstrainedExecution;
 
 internal unsafe partial class Module1
     {
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("xiocrt", EntryPoint="_cexit", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern void _cexit();
     /// <summary>
     /// Same sentinel rule as the DllMain reason: uint.MaxValue means unset.
@@ -38,6 +38,6 @@ internal unsafe partial class Module1
         GC.KeepAlive(int.MaxValue);
         return 0;
         }
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
+    [DllImport("xiocrt", EntryPoint="terminate", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
     public static extern void terminate();
     }

@@ -9,6 +9,6 @@ internal unsafe partial class Module1
     /// <summary>
     /// Wide-path form of fopen. It returns null on failure.
     /// </summary>
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
+    [DllImport("xiocrt", EntryPoint="_wfopen", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe _iobuf* _wfopen(char* p0, char* p1);
     }

@@ -21,75 +21,75 @@ partial class Module1
     /// </summary>
     internal static unsafe char ReadChar(XSTREAMBASE* a)
         {
-        return wa(a, (*((byte*)a + 4) & 1) != 0);
+        return ReadChar(a, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool ReadCharInto(XSTREAMBASE* a, char* val)
         {
-        return wa(a, val, (*((byte*)a + 4) & 1) != 0);
+        return ReadChar(a, val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe short ReadShort(XSTREAMBASE* a)
         {
-        return wb(a, (*((byte*)a + 4) & 1) != 0);
+        return ReadShort(a, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool ReadShortInto(XSTREAMBASE* a, short* val)
         {
-        return wb(a, val, (*((byte*)a + 4) & 1) != 0);
+        return ReadShort(a, val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe ushort ReadUShort(XSTREAMBASE* a)
         {
-        return wc(a, (*((byte*)a + 4) & 1) != 0);
+        return ReadUShort(a, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool ReadUShortInto(XSTREAMBASE* a, ushort* val)
         {
-        return wc(a, val, (*((byte*)a + 4) & 1) != 0);
+        return ReadUShort(a, val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe int ReadInt(XSTREAMBASE* a)
         {
-        return wd(a, (*((byte*)a + 4) & 1) != 0);
+        return ReadInt(a, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool ReadIntInto(XSTREAMBASE* a, int* val)
         {
-        return wd(a, val, (*((byte*)a + 4) & 1) != 0);
+        return ReadInt(a, val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe float ReadFloat(XSTREAMBASE* a)
         {
-        return we(a, (*((byte*)a + 4) & 1) != 0);
+        return ReadFloat(a, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool ReadFloatInto(XSTREAMBASE* a, float* val)
         {
-        return we(a, val, (*((byte*)a + 4) & 1) != 0);
+        return ReadFloat(a, val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe uint ReadUInt(XSTREAMBASE* a)
         {
-        return wf(a, (*((byte*)a + 4) & 1) != 0);
+        return ReadUInt(a, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool ReadUIntInto(XSTREAMBASE* a, uint* val)
         {
-        return wf(a, val, (*((byte*)a + 4) & 1) != 0);
+        return ReadUInt(a, val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe long ReadLong(XSTREAMBASE* a)
         {
-        return wg(a, (*((byte*)a + 4) & 1) != 0);
+        return ReadLong(a, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool ReadLongInto(XSTREAMBASE* a, long* val)
         {
-        return wg(a, val, (*((byte*)a + 4) & 1) != 0);
+        return ReadLong(a, val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe ulong ReadULong(XSTREAMBASE* a)
         {
-        return wh(a, (*((byte*)a + 4) & 1) != 0);
+        return ReadULong(a, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool ReadULongInto(XSTREAMBASE* a, ulong* val)
         {
-        return wh(a, val, (*((byte*)a + 4) & 1) != 0);
+        return ReadULong(a, val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe double ReadDouble(XSTREAMBASE* a)
         {
-        return wi(a, (*((byte*)a + 4) & 1) != 0);
+        return ReadDouble(a, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool ReadDoubleInto(XSTREAMBASE* a, double* val)
         {
-        return wi(a, val, (*((byte*)a + 4) & 1) != 0);
+        return ReadDouble(a, val, (*((byte*)a + 4) & 1) != 0);
         }
     /// <summary>
     /// Raw 1-byte writes do not use the bit 0 flag.
@@ -111,19 +111,19 @@ partial class Module1
     /// </summary>
     internal static unsafe bool WriteCharFrom(XSTREAMBASE* a, char* val)
         {
-        return wj(a, unchecked((char)*(ushort*)val), (*((byte*)a + 4) & 1) != 0);
+        return WriteCharFrom(a, unchecked((char)*(ushort*)val), (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool WriteShortFrom(XSTREAMBASE* a, short* val)
         {
-        return wj(a, *val, (*((byte*)a + 4) & 1) != 0);
+        return WriteShortFrom(a, *val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool WriteUShortFrom(XSTREAMBASE* a, ushort* val)
         {
-        return wj(a, *val, (*((byte*)a + 4) & 1) != 0);
+        return WriteUShortFrom(a, *val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool WriteIntFrom(XSTREAMBASE* a, int* val)
         {
-        return wj(a, *val, (*((byte*)a + 4) & 1) != 0);
+        return WriteIntFrom(a, *val, (*((byte*)a + 4) & 1) != 0);
         }
     /// <summary>
     /// The signed value is reinterpreted as unsigned, so the bit pattern is unchanged. For example,
@@ -131,30 +131,30 @@ partial class Module1
     /// </summary>
     internal static unsafe bool WriteUIntFrom(XSTREAMBASE* a, uint* val)
         {
-        return wj(a, unchecked((uint)*(int*)val), (*((byte*)a + 4) & 1) != 0);
+        return WriteUIntFrom(a, unchecked((uint)*(int*)val), (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool WriteFloatFrom(XSTREAMBASE* a, float* val)
         {
-        return wj(a, *val, (*((byte*)a + 4) & 1) != 0);
+        return WriteFloatFrom(a, *val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool WriteLongFrom(XSTREAMBASE* a, long* val)
         {
-        return wj(a, *val, (*((byte*)a + 4) & 1) != 0);
+        return WriteLongFrom(a, *val, (*((byte*)a + 4) & 1) != 0);
         }
     /// <summary>
     /// The 64-bit value is reinterpreted the same way, preserving all bits.
     /// </summary>
     internal static unsafe bool WriteULongFrom(XSTREAMBASE* a, ulong* val)
         {
-        return wj(a, unchecked((ulong)*(long*)val), (*((byte*)a + 4) & 1) != 0);
+        return WriteULongFrom(a, unchecked((ulong)*(long*)val), (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool WriteDoubleFrom(XSTREAMBASE* a, double* val)
         {
-        return wj(a, *val, (*((byte*)a + 4) & 1) != 0);
+        return WriteDoubleFrom(a, *val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe uint WriteStreamBytes(XSTREAMBASE* a, uint size, byte data)
         {
-        return unchecked((uint)ahy(a, size, data));
+        return unchecked((uint)FillBlock(a, size, data));
         }
     /// <summary>
     /// The b &amp; 1 convention: the object is always torn down, and bit 0 also frees its memory.
@@ -162,7 +162,7 @@ partial class Module1
     /// </summary>
     internal static unsafe void* DeleteStreamBase(XSTREAMBASE* a, uint b)
         {
-        agy(a);
+        DestroyStream(a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -171,7 +171,7 @@ partial class Module1
         }
     internal static unsafe void DisposePlainStream32(SeekStreamOps* a)
         {
-        agy((XSTREAMBASE*)a);
+        DestroyStream((XSTREAMBASE*)a);
         }
     /// <summary>
     /// The Assign* methods copy only what wm copies. Some variants also copy the 4-byte field at
@@ -184,7 +184,7 @@ partial class Module1
         }
     internal static unsafe void DisposeStream32(STREAM32* a)
         {
-        agy((XSTREAMBASE*)a);
+        DestroyStream((XSTREAMBASE*)a);
         }
     internal static unsafe STREAM32* AssignStream32(STREAM32* a, STREAM32* b)
         {
@@ -202,7 +202,7 @@ partial class Module1
         }
     internal static unsafe void* DeletePlainStream32(SeekStreamOps* a, uint b)
         {
-        agy((XSTREAMBASE*)a);
+        DestroyStream((XSTREAMBASE*)a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -211,7 +211,7 @@ partial class Module1
         }
     internal static unsafe void DisposePlainStream64(SeekStream64Ops* a)
         {
-        agy((XSTREAMBASE*)a);
+        DestroyStream((XSTREAMBASE*)a);
         }
     internal static unsafe SeekStream64Ops* AssignPlainStream64(SeekStream64Ops* a, SeekStream64Ops* b)
         {
@@ -220,7 +220,7 @@ partial class Module1
         }
     internal static unsafe void DisposeStream64(STREAM64* a)
         {
-        agy((XSTREAMBASE*)a);
+        DestroyStream((XSTREAMBASE*)a);
         }
     internal static unsafe STREAM64* AssignStream64(STREAM64* a, STREAM64* b)
         {
@@ -238,7 +238,7 @@ partial class Module1
         }
     internal static unsafe void* DeletePlainStream64(SeekStream64Ops* a, uint b)
         {
-        agy((XSTREAMBASE*)a);
+        DestroyStream((XSTREAMBASE*)a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -270,7 +270,7 @@ partial class Module1
         }
     internal static unsafe void DisposeReaderBase32(TEATHER32* a)
         {
-        abe((RecordOps*)a);
+        DestroyRecord((RecordOps*)a);
         }
     internal static unsafe void DisposeFileStream64(FileStream64* a)
         {
@@ -293,7 +293,7 @@ partial class Module1
         }
     internal static unsafe void DisposeReaderBase64(TEATHER64* a)
         {
-        abq((RecordRefOps*)a);
+        DestroyRecordRef((RecordRefOps*)a);
         }
     internal static unsafe void DisposeWriter64(Writer64* a)
         {
@@ -368,7 +368,7 @@ partial class Module1
         }
     internal static unsafe void DisposeMemoryStream32(MemoryStream* a)
         {
-        aca((LargeRecordOps*)a);
+        DestroyLargeRecord((LargeRecordOps*)a);
         }
     /// <summary>
     /// Returns a without copying any buffer state from b.
@@ -379,7 +379,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteMemoryStream32(MemoryStream* a, uint b)
         {
-        aca((LargeRecordOps*)a);
+        DestroyLargeRecord((LargeRecordOps*)a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -407,7 +407,7 @@ partial class Module1
         }
     internal static unsafe void DisposeExtendedMemoryStream(MemoryStreamX* a)
         {
-        acq((WideRecordOps*)a);
+        DestroyWideRecord((WideRecordOps*)a);
         }
     internal static unsafe MemoryStreamX* AssignExtendedMemoryStream(MemoryStreamX* a, MemoryStreamX* b)
         {
@@ -415,7 +415,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteExtendedMemoryStream(MemoryStreamX* a, uint b)
         {
-        acq((WideRecordOps*)a);
+        DestroyWideRecord((WideRecordOps*)a);
         if ((b & 1u) != 0u)
             {
             delete(a);

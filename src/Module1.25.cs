@@ -86,7 +86,7 @@ partial class Module1
         }
     internal static unsafe ulong WriteDeviceBytes(DeviceStream* a, void* data, ulong len)
         {
-        return 0uL;
+        return CopyDeviceBytes(a, data, len, true);
         }
     /// <summary>
     /// The length is the 64-bit value at offset 40.
@@ -135,7 +135,7 @@ partial class Module1
         uint num = unchecked((uint)*(int*)((byte*)a + 32));
         if (num != 0u)
             {
-            return aht(num, buff, unchecked((ulong)(*len)));
+            return ahv(num, buff, unchecked((ulong)(*len)));
             }
         return 0uL;
         }
@@ -161,7 +161,7 @@ partial class Module1
         uint num = unchecked((uint)*(int*)((byte*)a + 32));
         if (num != 0u)
             {
-            return aht(num, buff, unchecked((ulong)(*len)));
+            return ahv(num, buff, unchecked((ulong)(*len)));
             }
         return 0uL;
         }
@@ -260,19 +260,24 @@ partial class Module1
         {
         return unchecked((ulong)*(long*)((byte*)a + 40));
         }
+    /// <summary>
+    /// SeekType is C's SEEK_SET 0, SEEK_CUR 1, SEEK_END 2. Seek has checked that the target lies
+    /// within the stream.
+    /// </summary>
     internal static unsafe void SeekMemoryStream64(WideRecordOps* a, long Pos, byte SeekType)
         {
+        *(long*)((byte*)a + 48) = Pos + (SeekType == 1 ? *(long*)((byte*)a + 48) : SeekType == 2 ? *(long*)((byte*)a + 40) : 0L);
         }
     internal static unsafe void ReleaseMemoryStream64Buffer(WideRecordOps* a)
         {
-        uint num = unchecked((uint)*(int*)((byte*)a + 32));
-        if (num != 0u)
+        void* num = *(void**)((byte*)a + 32);
+        if (num != null)
             {
             if ((*((byte*)a + 4) & 2) != 0)
                 {
-                free((void*)num);
+                free(num);
                 }
-            *(int*)((byte*)a + 32) = 0;
+            *(void**)((byte*)a + 32) = null;
             }
         }
     internal static unsafe WideRecordOps* AssignMemoryStream64Reference(WideRecordOps* a, WideRecordOps* b)
@@ -281,7 +286,7 @@ partial class Module1
         }
     internal static unsafe bool IsMemoryStream64Open(WideRecordOps* a)
         {
-        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return unchecked((byte)((*(long*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
         }
     internal static unsafe bool CanReadMemoryStream64(WideRecordOps* a)
         {
@@ -304,7 +309,7 @@ partial class Module1
     /// </summary>
     internal static unsafe byte* GetMemoryStream64BytePointer(WideRecordOps* a, ulong idx)
         {
-        return (byte*)(unchecked((int)idx) + *(int*)((byte*)a + 32));
+        return unchecked((int)idx) + *(byte**)((byte*)a + 32);
         }
     internal static unsafe byte** GetMemoryStream64BufferPointer(WideRecordOps* a)
         {
@@ -312,7 +317,7 @@ partial class Module1
         }
     internal static unsafe ulong WriteMemoryStream64(WideRecordOps* a, void* data, ulong len)
         {
-        return 0uL;
+        return CopyMemoryStream64(a, data, len, true);
         }
     internal static unsafe bool IsSink64Open(Sink64* a)
         {
@@ -324,7 +329,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteReader32(RecordOps* a, uint b)
         {
-        abe(a);
+        DestroyRecord(a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -333,7 +338,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteReader64(RecordRefOps* a, uint b)
         {
-        abq(a);
+        DestroyRecordRef(a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -342,7 +347,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteMemoryStream32Buffer(LargeRecordOps* a, uint b)
         {
-        aca(a);
+        DestroyLargeRecord(a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -351,7 +356,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteMemoryStream64Buffer(WideRecordOps* a, uint b)
         {
-        acq(a);
+        DestroyWideRecord(a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -415,11 +420,11 @@ partial class Module1
         }
     internal static unsafe bool CanReadFileStreamA(FileStreamA* a)
         {
-        return aea(a, ((*((byte*)a + 4) & 2) >> 1) != 0);
+        return ReopenFileStreamA(a, ((*((byte*)a + 4) & 2) >> 1) != 0);
         }
     internal static unsafe bool CanReadFileStreamW(FileStreamW* a)
         {
-        return aeb(a, ((*((byte*)a + 4) & 2) >> 1) != 0);
+        return ReopenFileStreamW(a, ((*((byte*)a + 4) & 2) >> 1) != 0);
         }
     /// <summary>
     /// Returns the last path component, after the last '/' or '\\'. A single trailing separator is
@@ -505,7 +510,6 @@ partial class Module1
             return file;
             }
         num = num2 - 1u;
-        uint result = num2;
         b = file[num];
         if (b != 47)
             {
@@ -515,13 +519,10 @@ partial class Module1
                     {
                     break;
                     }
-                // result still holds the index after the dot, so the returned text starts after
-                // the '.'. In the "b.txt" example, the returned text is "txt".
                 if (b == 46)
                     {
-                    return file + result;
+                    return file + num;
                     }
-                result = num;
                 if (num == 0u)
                     {
                     break;
@@ -665,7 +666,6 @@ partial class Module1
             return file;
             }
         num = num2 - 1u;
-        uint result = num2;
         b = file[num];
         if (b != 47)
             {
@@ -677,9 +677,8 @@ partial class Module1
                     }
                 if (b == 46)
                     {
-                    return file + result;
+                    return file + num;
                     }
-                result = num;
                 if (num == 0u)
                     {
                     break;
@@ -929,7 +928,7 @@ partial class Module1
         }
     internal static unsafe ulong ReadMultiFileStream(MultiFileStreamBase* a, void* data, ulong len)
         {
-        return 0uL;
+        return CopyMultiFileStream(a, data, len, false);
         }
     /// <summary>
     /// When the handle slot is empty, the size at offset 40 is zeroed before the pointer is
@@ -979,7 +978,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteReaderBase32(TEATHER32* a, uint b)
         {
-        abe((RecordOps*)a);
+        DestroyRecord((RecordOps*)a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -988,7 +987,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteReaderBase64(TEATHER64* a, uint b)
         {
-        abq((RecordRefOps*)a);
+        DestroyRecordRef((RecordRefOps*)a);
         if ((b & 1u) != 0u)
             {
             delete(a);

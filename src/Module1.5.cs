@@ -9,10 +9,10 @@ internal unsafe partial class Module1
     /// <summary>
     /// ThisCall imports: the first argument is the object the native member function acts on.
     /// </summary>
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
+    [DllImport("xiocrt", EntryPoint="CopyException", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe StandardLibrary.exception* CopyException(StandardLibrary.exception* p0, StandardLibrary.exception* p1);
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
+    [DllImport("xiocrt", EntryPoint="DestroyException", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe void DestroyException(StandardLibrary.exception* p0);
     /// <summary>

@@ -6,7 +6,7 @@ using System.Runtime.ConstrainedExecution;
 
 internal unsafe partial class Module1
     {
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
+    [DllImport("xiocrt", EntryPoint="abort", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
     public static extern void abort(); 
     /// <summary>
     /// Registers pf to run at domain exit. If registration fails, the process is aborted rather

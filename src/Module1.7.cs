@@ -9,12 +9,12 @@ internal unsafe partial class Module1
     /// <summary>
     /// Native facet construction, followed by the lock pair used around the facet list.
     /// </summary>
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
+    [DllImport("xiocrt", EntryPoint="ConstructFacet", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
     public static extern unsafe StandardLibrary.locale.facet* ConstructFacet(StandardLibrary.locale.facet* p0);
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
+    [DllImport("xiocrt", EntryPoint="AcquireLock", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
     public static extern void AcquireLock(int p0);
-    [DllImport("", EntryPoint="", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
+    [DllImport("xiocrt", EntryPoint="ReleaseLock", CallingConvention=CallingConvention.Cdecl, SetLastError=true), SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)] 
     public static extern void ReleaseLock(int p0);
     /// <summary>
     /// Node layout: the next pointer is at offset 0 and the facet pointer is at offset 4, 8 bytes

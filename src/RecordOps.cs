@@ -10,7 +10,7 @@ internal struct RecordOps
 	[System.Runtime.CompilerServices.SpecialName]
 	public unsafe static void Assign(RecordOps* a, RecordOps* b)
 	{
-		Module1.AssignRecord(a, b);
+		Module1.AssignReader32(a, b);
 	}
 
 	/// <summary>

@@ -10,7 +10,7 @@ internal struct RecordRefOps
 	[System.Runtime.CompilerServices.SpecialName]
 	public unsafe static void Assign(RecordRefOps* a, RecordRefOps* b)
 	{
-		Module1.AssignRecordRef(a, b);
+		Module1.AssignReader64(a, b);
 	}
 
 	/// <summary>

@@ -14,7 +14,7 @@ internal struct SeekStream64Ops
 	[System.Runtime.CompilerServices.SpecialName]
 	public unsafe static void Assign(SeekStream64Ops* a, SeekStream64Ops* b)
 	{
-		Module1.AssignSeekStream64(a, b);
+		Module1.AssignPlainStream64(a, b);
 	}
 
 	/// <summary>

@@ -14,7 +14,7 @@ internal struct SeekStreamOps
 	[System.Runtime.CompilerServices.SpecialName]
 	public unsafe static void Assign(SeekStreamOps* a, SeekStreamOps* b)
 	{
-		Module1.AssignSeekStream(a, b);
+		Module1.AssignPlainStream32(a, b);
 	}
 
 	/// <summary>

@@ -10,7 +10,7 @@ internal struct WideRecordOps
 	[System.Runtime.CompilerServices.SpecialName]
 	public unsafe static void Assign(WideRecordOps* a, WideRecordOps* b)
 	{
-		Module1.AssignWideRecord(a, b);
+		Module1.AssignMemoryStream64Reference(a, b);
 	}
 
 	/// <summary>

@@ -14,7 +14,7 @@ namespace StandardLibrary
 		[System.Runtime.CompilerServices.SpecialName]
 		public unsafe static void Assign(PoolOps* a, PoolOps* b)
 		{
-			Module1.AssignPool(a, b);
+			Module1.CopyPool(a, b);
 		}
 	}
 }

@@ -3,6 +3,14 @@ namespace XIO
 	[System.Diagnostics.DebuggerStepThrough]
 	unsafe public sealed class DeviceStream : XSTREAM64
 	{
+		/// <summary>
+		/// Opens a raw disk (or a disk image) by its path, in whole sectors.
+		/// </summary>
+		public DeviceStream(string DeviceName, XIOFlags Flags)
+		{
+			ioHandle = (global::XSTREAMBASE*)Module1.OpenDeviceStream(DeviceName, Flags);
+		}
+
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 		public bool Reopen([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool Writable)
 		{
@@ -18,7 +26,8 @@ namespace XIO
 		}
 
 		/// <summary>
-		/// For devices the name pointer sits in the 14th 32-bit slot of the native object.
+		/// For devices the name pointer sits in the 14th 32-bit slot of the native object and points
+		/// to narrow text, the path that CreateFileA opens.
 		/// </summary>
 		public string Name
 		{
@@ -29,7 +38,7 @@ namespace XIO
 				{
 					unsafe
 					{
-						return new string((char*)(*((uint*)io + 13)));
+						return new string((sbyte*)(*((uint*)io + 13)));
 					}
 				}
 				else return null;

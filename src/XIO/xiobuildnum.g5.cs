@@ -47,7 +47,7 @@ namespace XIO
 				unsafe
 				{
 					global::XSTREAMBASE* io = ioHandle;
-					return io != null ? Module1.GetExtent32((SeekStreamOps*)io) : uint.MaxValue;
+					return io != null ? Module1.GetPosition32((SeekStreamOps*)io) : uint.MaxValue;
 				}
 			}
 		}

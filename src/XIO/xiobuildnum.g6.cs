@@ -47,7 +47,7 @@ namespace XIO
 				unsafe
 				{
 					global::XSTREAMBASE* io = ioHandle;
-					return io != null ? Module1.GetExtent64((SeekStream64Ops*)io) : ulong.MaxValue;
+					return io != null ? Module1.GetPosition64((SeekStream64Ops*)io) : ulong.MaxValue;
 				}
 			}
 		}

@@ -3,6 +3,15 @@ namespace XIO
 	[System.Diagnostics.DebuggerStepThrough]
 	unsafe public sealed class FileStream : XSTREAM64
 	{
+		/// <summary>
+		/// Opens the file in the given mode. A file that cannot be opened leaves a stream with no
+		/// open file and LastError Invalid.
+		/// </summary>
+		public FileStream(string FileName, XFileMode Mode)
+		{
+			ioHandle = (global::XSTREAMBASE*)Module1.OpenFileStreamW(FileName, Mode);
+		}
+
 		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 		public bool Reopen([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool Writable)
 		{
@@ -48,7 +57,7 @@ namespace XIO
 				{
 					unsafe
 					{
-						return new string(Module1.GetFileNameW(*((char**)io + 9)));
+						return new string(Module1.GetFileNameW((char*)*((uint*)io + 9)));
 					}
 				}
 				else return null;
@@ -64,7 +73,7 @@ namespace XIO
 				{
 					unsafe
 					{
-						return new string(Module1.GetFileExtW(*((char**)io + 9)));
+						return new string(Module1.GetFileExtW((char*)*((uint*)io + 9)));
 					}
 				}
 				else return null;
@@ -83,7 +92,7 @@ namespace XIO
 				{
 					global::XSTREAMBASE* io = ioHandle;
 					if (io == null) return null;
-					wchar_tPtr = *((char**)io + 9);
+					wchar_tPtr = (char*)*((uint*)io + 9);
 				}
 
 				var len = (uint)Module1.GetFilePathLenW(wchar_tPtr);

@@ -4,6 +4,15 @@ namespace XIO
 	unsafe public sealed class MultiFileStream : XSTREAM64
 	{
 		/// <summary>
+		/// FileName is the first part and ends in digits; the next parts count that number up in the
+		/// same width for as long as such files exist.
+		/// </summary>
+		public MultiFileStream(string FileName, XIOFlags Flags)
+		{
+			ioHandle = (global::XSTREAMBASE*)Module1.OpenMultiFileStreamW(FileName, Flags);
+		}
+
+		/// <summary>
 		/// For this stream type the name pointer sits in the 19th 32-bit slot, not the 10th.
 		/// </summary>
 		public string Name
@@ -31,7 +40,7 @@ namespace XIO
 				{
 					unsafe
 					{
-						return new string(Module1.GetFileNameW(*((char**)io + 18)));
+						return new string(Module1.GetFileNameW((char*)*((uint*)io + 18)));
 					}
 				}
 				else return null;
@@ -47,7 +56,7 @@ namespace XIO
 				{
 					unsafe
 					{
-						return new string(Module1.GetFileExtW(*((char**)io + 18)));
+						return new string(Module1.GetFileExtW((char*)*((uint*)io + 18)));
 					}
 				}
 				else return null;
@@ -66,7 +75,7 @@ namespace XIO
 				{
 					global::XSTREAMBASE* io = ioHandle;
 					if (io == null) return null;
-					wchar_tPtr = *((char**)io + 18);
+					wchar_tPtr = (char*)*((uint*)io + 18);
 				}
 
 				var len = (uint)Module1.GetFilePathLenW(wchar_tPtr);

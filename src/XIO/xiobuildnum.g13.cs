@@ -1,0 +1,46 @@
+namespace XIO
+{
+	unsafe public partial class XSTREAMBASE
+	{
+		/// <summary>
+		/// Deletes the native object through the destructor of its kind. Later calls find no object
+		/// and do nothing.
+		/// </summary>
+		private void ReleaseNative()
+		{
+			global::XSTREAMBASE* io = ioHandle;
+			if (io != null) Module1.DeleteStream(io);
+			ioHandle = null;
+		}
+	}
+
+	unsafe public sealed partial class MemoryStream
+	{
+		/// <summary>
+		/// Opens the native stream over arr[idx .. idx+len), len clamped to what arr holds from idx.
+		/// With Copy the stream owns a copy (flag bit 1); otherwise arr is pinned in _hndl and used
+		/// in place. Nothing is allocated when arr is null or idx lies outside it.
+		/// </summary>
+		private void _init(ref byte[] arr, ulong idx, ulong len, XMemoryMode Flags)
+		{
+			if (!Module1.IndexWithen(arr, idx)) throw new System.ArgumentException("arr is null or idx lies outside it.", nameof(idx));
+			len = System.Math.Min(len, (ulong)arr.LongLength - idx);
+			global::XSTREAMBASE* io = Module1.CreateStream(56u, XStreamType.Memory, (byte)Flags);
+			byte* buff;
+			if ((Flags & XMemoryMode.Copy) != 0)
+			{
+				buff = (byte*)Module1.malloc((uint)len);
+				System.Runtime.InteropServices.Marshal.Copy(arr, (int)idx, (System.IntPtr)buff, (int)len);
+			}
+			else
+			{
+				_hndl = System.Runtime.InteropServices.GCHandle.Alloc(arr, System.Runtime.InteropServices.GCHandleType.Pinned);
+				buff = (byte*)_hndl.AddrOfPinnedObject() + idx;
+			}
+
+			*(byte**)((byte*)io + 32) = buff;
+			*(ulong*)((byte*)io + 40) = len;
+			ioHandle = io;
+		}
+	}
+}
