@@ -262,15 +262,15 @@ partial class Module1
         }
     internal static unsafe ulong GetPosition64(SeekStream64Ops* a)
         {
-        var file = (_iobuf*)*(int*)((byte*)a + 32);
+        var slot = (void*)*(int*)((byte*)a + 32);
         _LARGE_INTEGER pos;
         switch (*(int*)a)
             {
-            case 1: return file != null ? (ulong)_ftelli64(file) : 0uL;
+            case 1: return slot != null ? (ulong)_ftelli64((_iobuf*)slot) : 0uL;
             case 2: return GetMemoryStream64Position((WideRecordOps*)a);
             case 3: return *(ulong*)((byte*)a + 64);
             // A device keeps its position in the handle: FILE_CURRENT (1) with a distance of 0.
-            case 4: return SetFilePointerEx(file, default, &pos, 1u) != 0 ? *(ulong*)&pos : 0uL;
+            case 4: return SetFilePointerEx(slot, default, &pos, 1u) != 0 ? *(ulong*)&pos : 0uL;
             }
         return 0uL;
         }

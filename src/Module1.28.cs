@@ -157,7 +157,6 @@ partial class Module1
             len++;
             }
         int digits = len;
-        ulong number = 0uL;
         while (digits > 0 && path[digits - 1] >= '0' && path[digits - 1] <= '9')
             {
             digits--;
@@ -166,7 +165,11 @@ partial class Module1
         for (int i = 0; i <= len; i++)
             {
             name[i] = path[i];
-            number = i >= digits && i < len ? number * 10uL + (ulong)(path[i] - '0') : number;
+            }
+        ulong number = 0uL;
+        for (int i = digits; i < len; i++)
+            {
+            number = number * 10uL + (ulong)(path[i] - '0');
             }
         number += index;
         for (int i = len; i > digits; i--)
