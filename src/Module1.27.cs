@@ -270,7 +270,7 @@ partial class Module1
             case 2: return GetMemoryStream64Position((WideRecordOps*)a);
             case 3: return *(ulong*)((byte*)a + 64);
             // A device keeps its position in the handle: FILE_CURRENT (1) with a distance of 0.
-            case 4: return SetFilePointerEx(slot, default, &pos, 1u) != 0 ? *(ulong*)&pos : 0uL;
+            case 4: return SetFilePointerEx(slot, default, &pos, 1u) != 0 ? (ulong)pos.QuadPart : 0uL;
             }
         return 0uL;
         }
@@ -318,7 +318,7 @@ partial class Module1
             case 1: _fseeki64((_iobuf*)*(int*)((byte*)a + 32), pos, 0); break;
             case 2: SeekMemoryStream64((WideRecordOps*)a, loc, seekType); break;
             case 3: *(long*)((byte*)a + 64) = pos; break;
-            case 4: SetFilePointerEx((void*)*(int*)((byte*)a + 32), *(_LARGE_INTEGER*)&pos, null, 0u); break;
+            case 4: SetFilePointerEx((void*)*(int*)((byte*)a + 32), new _LARGE_INTEGER { QuadPart = pos }, null, 0u); break;
             }
         }
     internal static unsafe void SeekSet64(STREAM64* a, ulong pos)

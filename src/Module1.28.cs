@@ -363,7 +363,7 @@ partial class Module1
             uint off = (uint)(pos - start);
             uint n = (uint)Math.Min(sector - off, len - done);
             uint got;
-            SetFilePointerEx(handle, *(_LARGE_INTEGER*)&start, null, 0u);
+            SetFilePointerEx(handle, new _LARGE_INTEGER { QuadPart = (long)start }, null, 0u);
             if ((!write || n < sector) && (ReadFile(handle, buffer, sector, &got, null) == 0 || got != sector))
                 {
                 break;
@@ -371,7 +371,7 @@ partial class Module1
             if (write)
                 {
                 Buffer.MemoryCopy((byte*)data + done, buffer + off, n, n);
-                SetFilePointerEx(handle, *(_LARGE_INTEGER*)&start, null, 0u);
+                SetFilePointerEx(handle, new _LARGE_INTEGER { QuadPart = (long)start }, null, 0u);
                 if (WriteFile(handle, buffer, sector, &got, null) == 0 || got != sector)
                     {
                     break;
@@ -384,7 +384,7 @@ partial class Module1
             done += n;
             pos += n;
             }
-        SetFilePointerEx(handle, *(_LARGE_INTEGER*)&pos, null, 0u);
+        SetFilePointerEx(handle, new _LARGE_INTEGER { QuadPart = (long)pos }, null, 0u);
         return done;
         }
     /// <summary>

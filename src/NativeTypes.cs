@@ -223,7 +223,8 @@ internal struct _RTL_CRITICAL_SECTION
 {
 }
 /// <summary>
-/// Win32 64-bit integer, passed by value.
+/// Win32 64-bit integer, passed by value. Its one field gives it an integer's place in every
+/// calling convention.
 /// </summary>
 [Microsoft.VisualC.MiscellaneousBits(64)]
 [System.Runtime.CompilerServices.NativeCppClass]
@@ -231,6 +232,7 @@ internal struct _RTL_CRITICAL_SECTION
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 8)]
 internal struct _LARGE_INTEGER
 {
+	internal long QuadPart;
 }
 /// <summary>
 /// Holds a GC handle in its first 4 bytes.
