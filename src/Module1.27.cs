@@ -307,8 +307,9 @@ partial class Module1
             return;
             }
         var s = (SeekStream64Ops*)a;
-        long pos = loc + (seekType == 1 ? (long)GetPosition64(s) : seekType == 2 ? (long)GetExtent64(s) : 0L);
-        if (pos < 0L || (ulong)pos > GetExtent64(s))
+        ulong len = GetExtent64(s);
+        long pos = loc + (seekType == 1 ? (long)GetPosition64(s) : seekType == 2 ? (long)len : 0L);
+        if (pos < 0L || (ulong)pos > len)
             {
             SetParamError(a);
             return;
