@@ -945,9 +945,9 @@ partial class Module1
         return (ulong*)ptr;
         }
     /// <summary>
-    /// Same rule for the position at offset 48.
+    /// Same rule for the file count at offset 48, which OpenMultiFileStreamW writes.
     /// </summary>
-    internal static unsafe ulong* GetMultiFileStreamPositionPointer(MultiFileStreamBase* a)
+    internal static unsafe ulong* GetMultiFileStreamCountPointer(MultiFileStreamBase* a)
         {
         if (*(int*)((byte*)a + 32) != 0)
             {

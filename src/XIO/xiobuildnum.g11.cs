@@ -55,7 +55,8 @@ namespace XIO
 
 		/// <summary>
 		/// The native stream is closed before the handle is freed, so the native side is finished
-		/// with the buffer first. Because of the IsAllocated check, repeated calls are harmless.
+		/// with the buffer first. The native close clears its buffer slot and the handle is freed
+		/// only while IsAllocated, so repeated calls are harmless.
 		/// </summary>
 		override public void Close()
 		{

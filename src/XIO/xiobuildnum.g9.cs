@@ -106,7 +106,7 @@ namespace XIO
 				unsafe
 				{
 					global::XSTREAMBASE* io = ioHandle;
-					return io != null ? (ulong)(*(long*)Module1.GetMultiFileStreamPositionPointer((MultiFileStreamBase*)io)) : (ulong)0;
+					return io != null ? (ulong)(*(long*)Module1.GetMultiFileStreamCountPointer((MultiFileStreamBase*)io)) : (ulong)0;
 				}
 			}
 		}
