@@ -9,11 +9,11 @@ partial class Module1
     /// </summary>
     internal static unsafe bool WriteBoolValue(XSTREAMBASE* a, byte* val)
         {
-        return unchecked((byte)((ahs(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return unchecked((byte)((ReadBytes(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
         }
     internal static unsafe bool WriteSByteBoolValue(XSTREAMBASE* a, sbyte* val)
         {
-        return unchecked((byte)((ahs(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return unchecked((byte)((ReadBytes(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
         }
     /// <summary>
     /// Bit 0 of the flag byte at offset 4 is passed to every typed read and write below. Changing
@@ -96,15 +96,15 @@ partial class Module1
     /// </summary>
     internal static unsafe bool WriteByteFrom(XSTREAMBASE* a, byte* val)
         {
-        return unchecked((byte)((wj(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return unchecked((byte)((WriteBytes(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
         }
     internal static unsafe bool WriteSByteFrom(XSTREAMBASE* a, sbyte* val)
         {
-        return unchecked((byte)((wj(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return unchecked((byte)((WriteBytes(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
         }
     internal static unsafe bool WriteBoolFrom(XSTREAMBASE* a, bool* val)
         {
-        return unchecked((byte)((wj(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return unchecked((byte)((WriteBytes(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
         }
     /// <summary>
     /// The pointer is reinterpreted as ushort, so the bits are passed as they are.
@@ -174,12 +174,12 @@ partial class Module1
         DestroyStream((XSTREAMBASE*)a);
         }
     /// <summary>
-    /// The Assign* methods copy only what wm copies. Some variants also copy the 4-byte field at
+    /// The Assign* methods copy only what AssignStreamBase copies. Some variants also copy the 4-byte field at
     /// offset 32.
     /// </summary>
     internal static unsafe SeekStreamOps* AssignPlainStream32(SeekStreamOps* a, SeekStreamOps* b)
         {
-        wm((XSTREAMBASE*)a, (XSTREAMBASE*)b);
+        AssignStreamBase((XSTREAMBASE*)a, (XSTREAMBASE*)b);
         return a;
         }
     internal static unsafe void DisposeStream32(STREAM32* a)
@@ -188,7 +188,7 @@ partial class Module1
         }
     internal static unsafe STREAM32* AssignStream32(STREAM32* a, STREAM32* b)
         {
-        wm((XSTREAMBASE*)a, (XSTREAMBASE*)b);
+        AssignStreamBase((XSTREAMBASE*)a, (XSTREAMBASE*)b);
         return a;
         }
     internal static unsafe void* DeleteStream32(STREAM32* a, uint b)
@@ -215,7 +215,7 @@ partial class Module1
         }
     internal static unsafe SeekStream64Ops* AssignPlainStream64(SeekStream64Ops* a, SeekStream64Ops* b)
         {
-        wm((XSTREAMBASE*)a, (XSTREAMBASE*)b);
+        AssignStreamBase((XSTREAMBASE*)a, (XSTREAMBASE*)b);
         return a;
         }
     internal static unsafe void DisposeStream64(STREAM64* a)
@@ -224,7 +224,7 @@ partial class Module1
         }
     internal static unsafe STREAM64* AssignStream64(STREAM64* a, STREAM64* b)
         {
-        wm((XSTREAMBASE*)a, (XSTREAMBASE*)b);
+        AssignStreamBase((XSTREAMBASE*)a, (XSTREAMBASE*)b);
         return a;
         }
     internal static unsafe void* DeleteStream64(STREAM64* a, uint b)
@@ -255,7 +255,7 @@ partial class Module1
     /// </summary>
     internal static unsafe FileStream32* AssignFileStream32(FileStream32* a, FileStream32* b)
         {
-        wm((XSTREAMBASE*)a, (XSTREAMBASE*)b);
+        AssignStreamBase((XSTREAMBASE*)a, (XSTREAMBASE*)b);
         *(int*)((byte*)a + 32) = *(int*)((byte*)b + 32);
         return a;
         }
@@ -278,7 +278,7 @@ partial class Module1
         }
     internal static unsafe FileStream64* AssignFileStream64(FileStream64* a, FileStream64* b)
         {
-        wm((XSTREAMBASE*)a, (XSTREAMBASE*)b);
+        AssignStreamBase((XSTREAMBASE*)a, (XSTREAMBASE*)b);
         *(int*)((byte*)a + 32) = *(int*)((byte*)b + 32);
         return a;
         }
@@ -301,7 +301,7 @@ partial class Module1
         }
     internal static unsafe Writer64* AssignWriter64(Writer64* a, Writer64* b)
         {
-        wm((XSTREAMBASE*)a, (XSTREAMBASE*)b);
+        AssignStreamBase((XSTREAMBASE*)a, (XSTREAMBASE*)b);
         *(int*)((byte*)a + 32) = *(int*)((byte*)b + 32);
         return a;
         }
@@ -315,15 +315,15 @@ partial class Module1
         return a;
         }
     /// <summary>
-    /// Passes false to adt. The W variant uses the same argument.
+    /// Closes the file and keeps its path (releasePath false). The W variant does the same.
     /// </summary>
     internal static unsafe void CloseFileStreamA(FileStreamA* a)
         {
-        adt(a, false);
+        CloseFileStreamA(a, false);
         }
     internal static unsafe void CloseFileStreamW(FileStreamW* a)
         {
-        adw(a, false);
+        CloseFileStreamW(a, false);
         }
     /// <summary>
     /// Tears down through the 64-bit stream path, even though this is the 32-bit writer type.
@@ -334,7 +334,7 @@ partial class Module1
         }
     internal static unsafe Writer32* AssignWriter32(Writer32* a, Writer32* b)
         {
-        wm((XSTREAMBASE*)a, (XSTREAMBASE*)b);
+        AssignStreamBase((XSTREAMBASE*)a, (XSTREAMBASE*)b);
         *(int*)((byte*)a + 32) = *(int*)((byte*)b + 32);
         return a;
         }
@@ -353,7 +353,7 @@ partial class Module1
         }
     internal static unsafe Sink32* AssignSink32(Sink32* a, Sink32* b)
         {
-        wm((XSTREAMBASE*)a, (XSTREAMBASE*)b);
+        AssignStreamBase((XSTREAMBASE*)a, (XSTREAMBASE*)b);
         *(int*)((byte*)a + 32) = *(int*)((byte*)b + 32);
         return a;
         }
@@ -392,7 +392,7 @@ partial class Module1
         }
     internal static unsafe Sink64* AssignSink64(Sink64* a, Sink64* b)
         {
-        wm((XSTREAMBASE*)a, (XSTREAMBASE*)b);
+        AssignStreamBase((XSTREAMBASE*)a, (XSTREAMBASE*)b);
         *(int*)((byte*)a + 32) = *(int*)((byte*)b + 32);
         return a;
         }
@@ -423,24 +423,24 @@ partial class Module1
         return a;
         }
     /// <summary>
-    /// zb is called with either a progress counter or a control flag, never both. The other
+    /// CopyDeviceToFile is called with either a progress counter or a control flag, never both. The other
     /// argument is null.
     /// </summary>
     internal static unsafe ulong CopyDeviceToSBytePath(DeviceStream* a, sbyte* outLocation, ulong* progress)
         {
-        return zb(a, outLocation, progress, null);
+        return CopyDeviceToFile(a, outLocation, progress, null);
         }
     internal static unsafe ulong CopyDeviceToSBytePathControlled(DeviceStream* a, sbyte* outLocation, bool* control)
         {
-        return zb(a, outLocation, null, control);
+        return CopyDeviceToFile(a, outLocation, null, control);
         }
     internal static unsafe ulong CopyDeviceToCharPath(DeviceStream* a, char* outLocation, ulong* progress)
         {
-        return zb(a, outLocation, progress, null);
+        return CopyDeviceToFile(a, outLocation, progress, null);
         }
     internal static unsafe ulong CopyDeviceToCharPathControlled(DeviceStream* a, char* outLocation, bool* control)
         {
-        return zb(a, outLocation, null, control);
+        return CopyDeviceToFile(a, outLocation, null, control);
         }
     internal static unsafe void DisposeBuffered64(Buffered64* a)
         {
@@ -448,7 +448,7 @@ partial class Module1
         }
     internal static unsafe Buffered64* AssignBuffered64(Buffered64* a, Buffered64* b)
         {
-        wm((XSTREAMBASE*)a, (XSTREAMBASE*)b);
+        AssignStreamBase((XSTREAMBASE*)a, (XSTREAMBASE*)b);
         *(int*)((byte*)a + 32) = *(int*)((byte*)b + 32);
         return a;
         }
@@ -463,7 +463,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteDeviceStream(DeviceStream* a, uint b)
         {
-        zl(a);
+        DestroyDeviceStream(a);
         if ((b & 1u) != 0u)
             {
             delete(a);

@@ -68,11 +68,11 @@ partial class Module1
             }
         return done;
         }
-    internal static unsafe uint ahs(XSTREAMBASE* a, void* data, uint len)
+    internal static unsafe uint ReadBytes(XSTREAMBASE* a, void* data, uint len)
         {
         return (uint)TransferStream(a, data, len, false);
         }
-    internal static unsafe uint wj(XSTREAMBASE* a, void* data, uint len)
+    internal static unsafe uint WriteBytes(XSTREAMBASE* a, void* data, uint len)
         {
         return (uint)TransferStream(a, data, len, true);
         }
@@ -117,7 +117,7 @@ partial class Module1
     /// </summary>
     internal static unsafe bool ReadValue<T>(XSTREAMBASE* a, T* val, bool bigEndian) where T : unmanaged
         {
-        if (ahs(a, val, (uint)sizeof(T)) != (uint)sizeof(T))
+        if (ReadBytes(a, val, (uint)sizeof(T)) != (uint)sizeof(T))
             {
             *val = default;
             return false;
@@ -134,7 +134,7 @@ partial class Module1
     internal static unsafe bool WriteValue<T>(XSTREAMBASE* a, T val, bool bigEndian) where T : unmanaged
         {
         SwapOrder((byte*)&val, sizeof(T), bigEndian);
-        return wj(a, &val, (uint)sizeof(T)) == (uint)sizeof(T);
+        return WriteBytes(a, &val, (uint)sizeof(T)) == (uint)sizeof(T);
         }
     internal static unsafe byte WriteBoolValue(XSTREAMBASE* a)
         {
@@ -378,7 +378,7 @@ partial class Module1
             {
             case 1: CloseFileStreamW((FileStreamW*)a); break;
             case 2: ReleaseMemoryStream64Buffer((WideRecordOps*)a); break;
-            case 3: afr((MultiFileStreamBase*)a); break;
+            case 3: CloseMultiFilePart((MultiFileStreamBase*)a); break;
             case 4: CloseDeviceHandles((DeviceStream*)a); break;
             }
         }
@@ -406,23 +406,23 @@ partial class Module1
     /// <summary>
     /// Length and bytes left of the stream that a reader's slot 32 holds, and a read from it.
     /// </summary>
-    internal static unsafe ulong aao(uint a)
+    internal static unsafe ulong GetSourceLength32(uint a)
         {
         return GetExtent32((SeekStreamOps*)a);
         }
-    internal static unsafe ulong aap(uint a)
+    internal static unsafe ulong GetSourceRemaining32(uint a)
         {
         return GetExtent32((SeekStreamOps*)a) - GetPosition32((SeekStreamOps*)a);
         }
-    internal static unsafe ulong aaf(uint a)
+    internal static unsafe ulong GetSourceLength64(uint a)
         {
         return GetExtent64((SeekStream64Ops*)a);
         }
-    internal static unsafe ulong aag(uint a)
+    internal static unsafe ulong GetSourceRemaining64(uint a)
         {
         return GetExtent64((SeekStream64Ops*)a) - GetPosition64((SeekStream64Ops*)a);
         }
-    internal static unsafe ulong ahv(uint a, void* buff, ulong len)
+    internal static unsafe ulong ReadSource(uint a, void* buff, ulong len)
         {
         return TransferStream((XSTREAMBASE*)a, buff, len, false);
         }

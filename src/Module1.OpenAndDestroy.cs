@@ -36,7 +36,7 @@ partial class Module1
     /// <summary>
     /// Base copy-assign: the flag byte. The kind and the critical section stay the target's own.
     /// </summary>
-    internal static unsafe void wm(XSTREAMBASE* a, XSTREAMBASE* b)
+    internal static unsafe void AssignStreamBase(XSTREAMBASE* a, XSTREAMBASE* b)
         {
         *((byte*)a + 4) = *((byte*)b + 4);
         }
@@ -57,7 +57,7 @@ partial class Module1
     /// Closes the C runtime stream; releasePath (the destructor's form) also frees the path at
     /// offset 36.
     /// </summary>
-    internal static unsafe void adw(FileStreamW* a, bool releasePath)
+    internal static unsafe void CloseFileStreamW(FileStreamW* a, bool releasePath)
         {
         ReleaseFileStreamBaseHandle((FileStreamBase*)a);
         uint num = unchecked((uint)*(int*)((byte*)a + 36));
@@ -67,23 +67,23 @@ partial class Module1
             *(int*)((byte*)a + 36) = 0;
             }
         }
-    internal static unsafe void adt(FileStreamA* a, bool releasePath)
+    internal static unsafe void CloseFileStreamA(FileStreamA* a, bool releasePath)
         {
-        adw((FileStreamW*)a, releasePath);
+        CloseFileStreamW((FileStreamW*)a, releasePath);
         }
-    internal static unsafe void ads(FileStreamBase* a)
+    internal static unsafe void DestroyFileStreamBase(FileStreamBase* a)
         {
         ReleaseFileStreamBaseHandle(a);
         DestroyStream((XSTREAMBASE*)a);
         }
-    internal static unsafe void adv(FileStreamA* a)
+    internal static unsafe void DestroyFileStreamA(FileStreamA* a)
         {
-        adt(a, true);
+        CloseFileStreamA(a, true);
         DestroyStream((XSTREAMBASE*)a);
         }
-    internal static unsafe void ady(FileStreamW* a)
+    internal static unsafe void DestroyFileStreamW(FileStreamW* a)
         {
-        adw(a, true);
+        CloseFileStreamW(a, true);
         DestroyStream((XSTREAMBASE*)a);
         }
     internal static unsafe bool ReopenFileStreamA(FileStreamA* a, bool Writable)
@@ -231,7 +231,7 @@ partial class Module1
             uint part = (uint)(pos / size);
             if (part != *(uint*)((byte*)a + 36))
                 {
-                afr(a);
+                CloseMultiFilePart(a);
                 *(int*)((byte*)a + 32) = (int)OpenMultiFilePart(a, part, CanWriteMultiFileStream(a));
                 *(uint*)((byte*)a + 36) = part;
                 }
@@ -253,21 +253,21 @@ partial class Module1
         *(ulong*)((byte*)a + 64) = pos;
         return done;
         }
-    internal static unsafe void afr(MultiFileStreamBase* a)
+    internal static unsafe void CloseMultiFilePart(MultiFileStreamBase* a)
         {
         ReleaseFileStreamBaseHandle((FileStreamBase*)a);
         }
-    internal static unsafe void afi(MultiFileStreamBase* a)
+    internal static unsafe void DestroyMultiFileStreamBase(MultiFileStreamBase* a)
         {
-        afr(a);
+        CloseMultiFilePart(a);
         DestroyStream((XSTREAMBASE*)a);
         }
-    internal static unsafe void afm(MultiFileStreamA* a)
+    internal static unsafe void DestroyMultiFileStreamA(MultiFileStreamA* a)
         {
         ReleaseMultiFileStreamA(a);
         DestroyStream((XSTREAMBASE*)a);
         }
-    internal static unsafe void afq(MultiFileStreamW* a)
+    internal static unsafe void DestroyMultiFileStreamW(MultiFileStreamW* a)
         {
         ReleaseMultiFileStreamW(a);
         DestroyStream((XSTREAMBASE*)a);
@@ -390,7 +390,7 @@ partial class Module1
     /// <summary>
     /// Device destructor: closes the handle, frees the sector buffer and the path.
     /// </summary>
-    internal static unsafe void zl(DeviceStream* a)
+    internal static unsafe void DestroyDeviceStream(DeviceStream* a)
         {
         CloseDeviceHandles(a);
         DeleteArray((void*)*(int*)((byte*)a + 52));
@@ -401,19 +401,19 @@ partial class Module1
     /// Copies the whole device into a new file at outLocation. progress, when given, counts the
     /// bytes copied; control, when given, stops the copy once it is set. Returns the bytes copied.
     /// </summary>
-    internal static unsafe ulong zb(DeviceStream* a, sbyte* outLocation, ulong* progress, bool* control)
+    internal static unsafe ulong CopyDeviceToFile(DeviceStream* a, sbyte* outLocation, ulong* progress, bool* control)
         {
         sbyte* mode = stackalloc sbyte[] { 119, 98, 0 };
-        return zb(a, fopen(outLocation, mode), progress, control);
+        return CopyDeviceToFile(a, fopen(outLocation, mode), progress, control);
         }
-    internal static unsafe ulong zb(DeviceStream* a, char* outLocation, ulong* progress, bool* control)
+    internal static unsafe ulong CopyDeviceToFile(DeviceStream* a, char* outLocation, ulong* progress, bool* control)
         {
         fixed (char* mode = "wb")
             {
-            return zb(a, _wfopen(outLocation, mode), progress, control);
+            return CopyDeviceToFile(a, _wfopen(outLocation, mode), progress, control);
             }
         }
-    internal static unsafe ulong zb(DeviceStream* a, _iobuf* file, ulong* progress, bool* control)
+    internal static unsafe ulong CopyDeviceToFile(DeviceStream* a, _iobuf* file, ulong* progress, bool* control)
         {
         ulong done = 0uL;
         if (file == null)

@@ -126,7 +126,7 @@ partial class Module1
         uint num = unchecked((uint)*(int*)((byte*)a + 32));
         if (num != 0u)
             {
-            return ahv(num, buff, unchecked((ulong)(*len)));
+            return ReadSource(num, buff, unchecked((ulong)(*len)));
             }
         return 0uL;
         }
@@ -135,7 +135,7 @@ partial class Module1
         uint num = unchecked((uint)*(int*)((byte*)a + 32));
         if (num != 0u)
             {
-            return ahv(num, buff, unchecked((ulong)(*len)));
+            return ReadSource(num, buff, unchecked((ulong)(*len)));
             }
         return 0uL;
         }
@@ -152,7 +152,7 @@ partial class Module1
         uint num = unchecked((uint)*(int*)((byte*)a + 32));
         if (num != 0u)
             {
-            return ahv(num, buff, unchecked((ulong)(*len)));
+            return ReadSource(num, buff, unchecked((ulong)(*len)));
             }
         return 0uL;
         }
@@ -161,7 +161,7 @@ partial class Module1
         uint num = unchecked((uint)*(int*)((byte*)a + 32));
         if (num != 0u)
             {
-            return ahv(num, buff, unchecked((ulong)(*len)));
+            return ReadSource(num, buff, unchecked((ulong)(*len)));
             }
         return 0uL;
         }
@@ -369,7 +369,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteFileStreamBase(FileStreamBase* a, uint b)
         {
-        ads(a);
+        DestroyFileStreamBase(a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -378,7 +378,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteFileStreamA(FileStreamA* a, uint b)
         {
-        adv(a);
+        DestroyFileStreamA(a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -387,7 +387,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteFileStreamW(FileStreamW* a, uint b)
         {
-        ady(a);
+        DestroyFileStreamW(a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -817,7 +817,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteMultiFileStreamBase(MultiFileStreamBase* a, uint b)
         {
-        afi(a);
+        DestroyMultiFileStreamBase(a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -826,7 +826,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteMultiFileStreamA(MultiFileStreamA* a, uint b)
         {
-        afm(a);
+        DestroyMultiFileStreamA(a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -835,7 +835,7 @@ partial class Module1
         }
     internal static unsafe void* DeleteMultiFileStreamW(MultiFileStreamW* a, uint b)
         {
-        afq(a);
+        DestroyMultiFileStreamW(a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -860,7 +860,7 @@ partial class Module1
     /// </summary>
     internal static unsafe void ReleaseMultiFileStreamA(MultiFileStreamA* a)
         {
-        afr((MultiFileStreamBase*)a);
+        CloseMultiFilePart((MultiFileStreamBase*)a);
         uint num = unchecked((uint)*(int*)((byte*)a + 72));
         if (num != 0u)
             {
@@ -870,7 +870,7 @@ partial class Module1
         }
     internal static unsafe void ReleaseMultiFileStreamW(MultiFileStreamW* a)
         {
-        afr((MultiFileStreamBase*)a);
+        CloseMultiFilePart((MultiFileStreamBase*)a);
         uint num = unchecked((uint)*(int*)((byte*)a + 72));
         if (num != 0u)
             {
@@ -1140,7 +1140,7 @@ partial class Module1
         uint num2 = unchecked((uint)*(int*)((byte*)a + 32));
         if (num2 != 0u)
             {
-            num = aao(num2);
+            num = GetSourceLength32(num2);
             }
         else
             {
@@ -1164,7 +1164,7 @@ partial class Module1
             {
             return uint.MaxValue;
             }
-        num = aap(num2);
+        num = GetSourceRemaining32(num2);
         if (num > 4294967295u)
             {
             num = 4294967295uL;
@@ -1176,7 +1176,7 @@ partial class Module1
         uint num = unchecked((uint)*(int*)((byte*)a + 32));
         if (num != 0u)
             {
-            return aaf(num);
+            return GetSourceLength64(num);
             }
         return 0uL;
         }
@@ -1188,7 +1188,7 @@ partial class Module1
         uint num = unchecked((uint)*(int*)((byte*)a + 32));
         if (num != 0u)
             {
-            return aag(num);
+            return GetSourceRemaining64(num);
             }
         return ulong.MaxValue;
         }
