@@ -27,13 +27,13 @@ internal unsafe partial class Module1
     /// </summary>
     internal static sbyte* GetLogicErrorWhat(StandardLibrary.logic_error* a)
         {
-        return GetNativeStringChars((StandardLibrary.ad*)((byte*)a + 12));
+        return GetNativeStringChars((StandardLibrary.basic_string*)((byte*)a + 12));
         }
     /// <summary>
     /// Uses the same 12-byte layout as the logic_error variant.
     /// </summary>
     internal static sbyte* GetRuntimeErrorWhat(StandardLibrary.runtime_error* a)
         {
-        return GetNativeStringChars((StandardLibrary.ad*)((byte*)a + 12));
+        return GetNativeStringChars((StandardLibrary.basic_string*)((byte*)a + 12));
         }
     }

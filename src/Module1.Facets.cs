@@ -47,12 +47,12 @@ internal unsafe partial class Module1
                 flag = true;
                 }
             StandardLibrary._Fac_node* ptr;
-            while (jz != null)
+            while (FacetListHead != null)
                 {
                 // The next link is read before the node is freed. Reading it afterwards would
                 // touch freed memory.
-                ptr = jz;
-                jz = (StandardLibrary._Fac_node*)*(int*)jz;
+                ptr = FacetListHead;
+                FacetListHead = (StandardLibrary._Fac_node*)*(int*)FacetListHead;
                 FreeFacNode(ptr, 1u);
                 }
             }
@@ -65,12 +65,12 @@ internal unsafe partial class Module1
             }
         }
     /// <summary>
-    /// Bit 0 of b decides whether the memory is also deleted after vc(a) runs. With 0, only the
-    /// node's contents are torn down.
+    /// Bit 0 of b decides whether the memory is also deleted after DestroyFacNode(a) runs. With 0,
+    /// only the node's contents are torn down.
     /// </summary>
     internal static void* FreeFacNode(StandardLibrary._Fac_node* a, uint b)
         {
-        vc(a);
+        DestroyFacNode(a);
         if ((b & 1u) != 0u)
             {
             delete(a);
@@ -83,7 +83,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void RegisterFacet(StandardLibrary.locale.facet* a)
         {
-        if (jz == null)
+        if (FacetListHead == null)
             {
             _AtModuleExit_m(&_Fac_tidy_m);
             }
@@ -94,10 +94,10 @@ internal unsafe partial class Module1
         try
             {
             // If the allocation returns null, the list head becomes null and the earlier nodes are
-            // no longer reachable from jz.
+            // no longer reachable from FacetListHead.
             if (node != null)
                 {
-                *(int*)node = (int)jz;
+                *(int*)node = (int)FacetListHead;
                 *(int*)((byte*)node + 4) = (int)a;
                 result = node;
                 }
@@ -115,7 +115,7 @@ internal unsafe partial class Module1
                 delete(node);
                 }
             }
-        jz = result;
+        FacetListHead = result;
         }
     /// <summary>
     /// Returns a unchanged, without copying b.

@@ -12,27 +12,27 @@ internal unsafe partial class Module1
         _app_exit_callback();
         }
     /// <summary>
-    /// Runs the exit callback and clears ho. If hz is set, it runs the C runtime exit and resets
-    /// native startup state, so a later load can initialize again. The cookie is ignored, and the
-    /// method always returns 0.
+    /// Runs the exit callback and clears StartupRan. If CRuntimeStarted is set, it runs the C
+    /// runtime exit and resets native startup state, so a later load can initialize again. The
+    /// cookie is ignored, and the method always returns 0.
     /// </summary>
     internal static int ShutdownRuntime(void* cookie)
         {
         _exit_callback();
-        ho = false;
-        if (hz)
+        StartupRan = false;
+        if (CRuntimeStarted)
             {
             _cexit();
             __native_startup_state = __enative_startup_state.__uninitialized;
-            hz = false;
+            CRuntimeStarted = false;
             }
-        hq = false;
+        NativeStarted = false;
         return 0;
         }
     /// <summary>
     /// Runs at most once per domain. ExitRegistered must be set, and the Interlocked exchange on
-    /// ExitGuard lets only the first caller through. The caller that drops hr to zero also runs
-    /// tz() after the exit callback.
+    /// ExitGuard lets only the first caller through. The caller that drops LanguageSupportLoads to
+    /// zero also runs ShutdownRuntime after the exit callback.
     /// </summary>
     [PrePrepareMethod, ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     internal static void OnAppDomainUnload(
@@ -43,12 +43,12 @@ internal unsafe partial class Module1
         if (ExitRegistered != 0 && System.Threading.Interlocked.Exchange(ref ExitGuard, 1) == 0)
             {
             // The decrement is taken before the callback, so only the caller that brings the count
-            // to zero runs tz().
-            bool flag = System.Threading.Interlocked.Decrement(ref hr) == 0;
+            // to zero runs ShutdownRuntime.
+            bool flag = System.Threading.Interlocked.Decrement(ref LanguageSupportLoads) == 0;
             _app_exit_callback();
             if (flag)
                 {
-                tz();
+                ShutdownRuntime(null);
                 }
             }
         }
@@ -57,15 +57,15 @@ internal unsafe partial class Module1
     /// wrapped together with the original load failure, so neither is lost.
     /// </summary>
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    [DebuggerStepThrough] internal static void CleanupAfterLoadFailure(d.LanguageSupport* a, Exception innerException)
+    [DebuggerStepThrough] internal static void CleanupAfterLoadFailure(CrtImplementationDetails.LanguageSupport* a, Exception innerException)
         {
         try
             {
-            bool flag = System.Threading.Interlocked.Decrement(ref hr) == 0;
+            bool flag = System.Threading.Interlocked.Decrement(ref LanguageSupportLoads) == 0;
             RunAppExitCallback();
             if (flag)
                 {
-                tz();
+                ShutdownRuntime(null);
                 }
             }
         catch (System.Exception exception)
@@ -74,12 +74,12 @@ internal unsafe partial class Module1
             }
         }
     /// <summary>
-    /// Sets the default failure text, takes a reference on hr, then runs tw(a). On failure, cleanup
-    /// runs only if the reference was taken. The stored message is then rethrown as a module load
-    /// exception.
+    /// Sets the default failure text, takes a reference on LanguageSupportLoads, then runs
+    /// RunStartup(a). On failure, cleanup runs only if the reference was taken. The stored message
+    /// is then rethrown as a module load exception.
     /// </summary>
     [DebuggerStepThrough] [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-    internal static void LoadLanguageSupport(d.LanguageSupport* a)
+    internal static void LoadLanguageSupport(CrtImplementationDetails.LanguageSupport* a)
         {
         bool flag = false;
         System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
@@ -92,10 +92,10 @@ internal unsafe partial class Module1
                 }
             finally
                 {
-                System.Threading.Interlocked.Increment(ref hr);
+                System.Threading.Interlocked.Increment(ref LanguageSupportLoads);
                 flag = true;
                 }
-            tw(a);
+            RunStartup(a);
             }
         catch (System.Exception exception)
             {
@@ -110,12 +110,12 @@ internal unsafe partial class Module1
     /// <summary>
     /// Allocates a GC handle into the context slot. DetachContext must later free it.
     /// </summary>
-    internal static d.LanguageSupport* AttachContext(d.LanguageSupport* a)
+    internal static CrtImplementationDetails.LanguageSupport* AttachContext(CrtImplementationDetails.LanguageSupport* a)
         {
         AllocGcHandle((GcHandleSlot*)a);
         return a;
         }
-    internal static void DetachContext(d.LanguageSupport* a)
+    internal static void DetachContext(CrtImplementationDetails.LanguageSupport* a)
         {
         FreeGcHandle((GcHandleSlot*)a);
         }

@@ -22,16 +22,16 @@ internal unsafe partial class Module1
         return null;
         }
     /// <summary>
-    /// Clears the slot before vj stores the new value.
+    /// Clears the slot before StoreManagedHandle stores the new value.
     /// </summary>
     [DebuggerStepThrough] internal static void SetManagedHandleValue(object value)
         {
         ManagedHandleSlot = (void*)null;
-        vj(value);
+        StoreManagedHandle(value);
         }
     [DebuggerStepThrough] internal static bool HasManagedHandle()
         {
-        return unchecked((byte)(vk() == null ? 0 : 1)) != 0;
+        return unchecked((byte)(GetManagedHandleTarget() == null ? 0 : 1)) != 0;
         }
     /// <summary>
     /// The first entry creates a fresh lock object and restarts the depth at 0. Every entry then
@@ -43,20 +43,21 @@ internal unsafe partial class Module1
             {
             object value = new object();
             ManagedHandleSlot = (void*)null;
-            vj(value);
+            StoreManagedHandle(value);
             LockDepth = 0;
             }
         LockDepth++;
         }
     /// <summary>
-    /// vl() runs only when the depth returns to zero. An extra exit would drive the depth negative.
+    /// FreeManagedHandle() runs only when the depth returns to zero. An extra exit would drive the
+    /// depth negative.
     /// </summary>
     [DebuggerStepThrough] internal static void ExitManagedScope()
         {
         LockDepth--;
         if (LockDepth == 0)
             {
-            vl();
+            FreeManagedHandle();
             }
         }
     /// <summary>
@@ -65,18 +66,18 @@ internal unsafe partial class Module1
     /// </summary>
     [DebuggerStepThrough] internal static void LockManaged()
         {
-        System.Threading.Monitor.Enter(vk());
+        System.Threading.Monitor.Enter(GetManagedHandleTarget());
         }
     [DebuggerStepThrough] internal static void UnlockManaged()
         {
-        System.Threading.Monitor.Exit(vk());
+        System.Threading.Monitor.Exit(GetManagedHandleTarget());
         }
     [DebuggerStepThrough] internal static bool TryLockManaged()
         {
         bool result = false;
         if (HasManagedHandle())
             {
-            System.Threading.Monitor.Enter(vk());
+            System.Threading.Monitor.Enter(GetManagedHandleTarget());
             result = true;
             }
         return result;
@@ -86,7 +87,7 @@ internal unsafe partial class Module1
         bool result = false;
         if (HasManagedHandle())
             {
-            System.Threading.Monitor.Exit(vk());
+            System.Threading.Monitor.Exit(GetManagedHandleTarget());
             result = true;
             }
         return result;
@@ -105,7 +106,7 @@ internal unsafe partial class Module1
         LockDepth--;
         if (LockDepth == 0)
             {
-            vl();
+            FreeManagedHandle();
             }
         }
     /// <summary>
@@ -119,9 +120,9 @@ internal unsafe partial class Module1
         if (EnsureManagedHandle() == true)
             {
             IntPtr buffer = Marshal.AllocHGlobal(128);
-            ll = (delegate*<void>*)_encode_pointer(buffer.ToPointer());
-            lm = ll;
-            lk = 32u;
+            __onexitbegin_m = (delegate*<void>*)_encode_pointer(buffer.ToPointer());
+            __onexitend_m = __onexitbegin_m;
+            __exit_list_size_m = 32u;
             result = 1;
             }
         return result;
@@ -143,7 +144,7 @@ internal unsafe partial class Module1
         }
     [DebuggerStepThrough] internal static ModuleHandle GetCurrentModuleHandle()
         {
-        return typeof(d.ThisModule).Module.ModuleHandle;
+        return typeof(CrtImplementationDetails.ThisModule).Module.ModuleHandle;
         }
     /// <summary>
     /// Treats the pointer value as a metadata token in this module and returns the native entry

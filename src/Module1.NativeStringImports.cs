@@ -11,11 +11,11 @@ internal unsafe partial class Module1
     /// </summary>
     [DllImport("xiocrt", EntryPoint="CopyNativeString", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern unsafe StandardLibrary.ad* CopyNativeString(StandardLibrary.ad* p0, StandardLibrary.ad* p1);
+    public static extern unsafe StandardLibrary.basic_string* CopyNativeString(StandardLibrary.basic_string* p0, StandardLibrary.basic_string* p1);
     [DllImport("xiocrt", EntryPoint="DestroyNativeString", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern unsafe void DestroyNativeString(StandardLibrary.ad* p0);
+    public static extern unsafe void DestroyNativeString(StandardLibrary.basic_string* p0);
     [DllImport("xiocrt", EntryPoint="GetNativeStringChars", CallingConvention=CallingConvention.ThisCall, SetLastError=true)]
     [SuppressUnmanagedCodeSecurity, MethodImpl(MethodImplOptions.Unmanaged)]
-    public static extern unsafe sbyte* GetNativeStringChars(StandardLibrary.ad* p0);
+    public static extern unsafe sbyte* GetNativeStringChars(StandardLibrary.basic_string* p0);
     }

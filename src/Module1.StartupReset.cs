@@ -7,16 +7,17 @@ using System.Runtime.ConstrainedExecution;
 internal unsafe partial class Module1
     {
     /// <summary>
-    /// Startup runs when td() holds and ho is still false. It also runs when te() holds, hq is
-    /// false and native startup is still uninitialized.
+    /// Startup runs when IsDllMainProcessAttach() holds and StartupRan is still false. It also
+    /// runs when IsVcclritReasonSet() holds, NativeStarted is false and native startup is still
+    /// uninitialized.
     /// </summary>
     internal static bool ShouldRunStartup()
         {
-        return unchecked((byte)((td() && !ho || te() && !hq && __native_startup_state == __enative_startup_state.__uninitialized) ? 1 : 0)) != 0;
+        return unchecked((byte)((IsDllMainProcessAttach() && !StartupRan || IsVcclritReasonSet() && !NativeStarted && __native_startup_state == __enative_startup_state.__uninitialized) ? 1 : 0)) != 0;
         }
     internal static bool IsInitialized()
         {
-        return hp;
+        return ModuleInitialized;
         }
     /// <summary>
     /// The Reset* and Clear* helpers below return the shutdown bookkeeping to its idle values. This
@@ -36,35 +37,35 @@ internal unsafe partial class Module1
         }
     internal static void ResetUnloadProgress()
         {
-        UnloadProgress = d.Progress.State.NotInUse;
+        UnloadProgress = CrtImplementationDetails.Progress.State.NotInUse;
         }
     internal static void ResetShutdownProgress()
         {
-        ShutdownProgress = d.Progress.State.NotInUse;
+        ShutdownProgress = CrtImplementationDetails.Progress.State.NotInUse;
         }
     internal static void ResetThreadProgress()
         {
-        ThreadProgress = d.Progress.State.NotInUse;
+        ThreadProgress = CrtImplementationDetails.Progress.State.NotInUse;
         }
     internal static void ResetInitProgress()
         {
-        InitProgress = d.Progress.State.NotInUse;
+        InitProgress = CrtImplementationDetails.Progress.State.NotInUse;
         }
     /// <summary>
-    /// Stores the failure text in the handle slot before calling th(). Any load-exception path that
+    /// Stores the failure text in the handle slot before calling InitializeDefaultDomain(). Any load-exception path that
     /// reads the slot then reports this text.
     /// </summary>
-    internal static void ReportAppDomainInitFailure(d.LanguageSupport* a)
+    internal static void ReportAppDomainInitFailure(CrtImplementationDetails.LanguageSupport* a)
         {
         SetHandleMessage((GcHandleSlot*)a, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        th();
+        InitializeDefaultDomain();
         }
     /// <summary>
     /// Records the failure text first, so a throw during uninitializer registration is reported
     /// with it. Then registers OnAppDomainUnload.
     /// </summary>
     [DebuggerStepThrough]
-    internal static void ReportUnloadRegistrationFailure(d.LanguageSupport* a)
+    internal static void ReportUnloadRegistrationFailure(CrtImplementationDetails.LanguageSupport* a)
         {
         SetHandleMessage((GcHandleSlot*)a, "The C++ module failed to load during registration for the unload events.\n");
         RegisterModuleUninitializer(OnAppDomainUnload);

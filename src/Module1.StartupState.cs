@@ -7,25 +7,25 @@ using System.Runtime.ConstrainedExecution;
 internal unsafe partial class Module1
     {
     /// <summary>
-    /// Start-up state. ho: the start-up ran; hp: the module is initialized; hq: the native part
-    /// was started for this domain; hz: the C runtime was started and needs _cexit; hr: how many
+    /// Start-up state. NativeStarted: the native part was started for this domain;
+    /// CRuntimeStarted: the C runtime was started and needs _cexit; LanguageSupportLoads: how many
     /// loads hold the language support. Nothing on the public surface starts it.
     /// </summary>
-    internal static bool ho;
-    internal static bool hp;
-    internal static bool hq;
-    internal static bool hz;
-    internal static int hr;
+    internal static bool StartupRan;
+    internal static bool ModuleInitialized;
+    internal static bool NativeStarted;
+    internal static bool CRuntimeStarted;
+    internal static int LanguageSupportLoads;
     /// <summary>
     /// Head of the facet list that _Fac_tidy_m frees.
     /// </summary>
-    internal static StandardLibrary._Fac_node* jz;
+    internal static StandardLibrary._Fac_node* FacetListHead;
     /// <summary>
     /// The module's exit list: encoded begin and end, and its room in 4-byte entries.
     /// </summary>
-    internal static delegate*<void>* ll;
-    internal static delegate*<void>* lm;
-    internal static uint lk;
+    internal static delegate*<void>* __onexitbegin_m;
+    internal static delegate*<void>* __onexitend_m;
+    internal static uint __exit_list_size_m;
     internal static uint __native_dllmain_reason = uint.MaxValue;
     internal static uint __native_vcclrit_reason = uint.MaxValue;
     internal static __enative_startup_state __native_startup_state;
@@ -34,68 +34,53 @@ internal unsafe partial class Module1
         __uninitialized,
         __initialized
         }
-    internal static bool td()
-        {
-        return IsDllMainProcessAttach();
-        }
-    internal static bool te()
-        {
-        return IsVcclritReasonSet();
-        }
     /// <summary>
     /// Starts the native part for the default domain, once.
     /// </summary>
-    internal static void th()
+    internal static void InitializeDefaultDomain()
         {
         if (__native_startup_state == __enative_startup_state.__uninitialized)
             {
             __native_startup_state = __enative_startup_state.__initialized;
-            hz = true;
+            CRuntimeStarted = true;
             }
-        hq = true;
+        NativeStarted = true;
         }
     /// <summary>
     /// The start-up steps, each recording its failure text before it runs.
     /// </summary>
-    internal static void tw(d.LanguageSupport* a)
+    internal static void RunStartup(CrtImplementationDetails.LanguageSupport* a)
         {
         if (ShouldRunStartup())
             {
-            ho = true;
+            StartupRan = true;
             }
         ReportAppDomainInitFailure(a);
         _initatexit_m();
         _initatexit_app_domain();
         ReportUnloadRegistrationFailure(a);
         ExitRegistered = 1;
-        hp = true;
-        }
-    /// <summary>
-    /// The last unload shuts the runtime down.
-    /// </summary>
-    internal static void tz()
-        {
-        ShutdownRuntime(null);
+        ModuleInitialized = true;
         }
     /// <summary>
     /// A facet node owns the facet at its offset 4.
     /// </summary>
-    internal static void vc(StandardLibrary._Fac_node* a)
+    internal static void DestroyFacNode(StandardLibrary._Fac_node* a)
         {
         delete((void*)*(int*)((byte*)a + 4));
         }
     /// <summary>
-    /// vj stores a handle to value in ManagedHandleSlot, vk gives its target, vl frees it.
+    /// The managed handle lives in ManagedHandleSlot.
     /// </summary>
-    internal static void vj(object value)
+    internal static void StoreManagedHandle(object value)
         {
         ManagedHandleSlot = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
         }
-    internal static object vk()
+    internal static object GetManagedHandleTarget()
         {
         return ManagedHandleSlot != null ? GCHandle.FromIntPtr(new IntPtr(ManagedHandleSlot)).Target : null;
         }
-    internal static void vl()
+    internal static void FreeManagedHandle()
         {
         if (ManagedHandleSlot != null)
             {
@@ -149,6 +134,6 @@ internal unsafe partial class Module1
         }
     internal static void _exit_callback()
         {
-        RunExitList(ref ll, ref lm);
+        RunExitList(ref __onexitbegin_m, ref __onexitend_m);
         }
     }

@@ -14,17 +14,17 @@ internal unsafe partial class Module1
     [FixedAddressValueType]
     internal static int ExitGuard;
     [FixedAddressValueType]
-    internal static d.Progress.State InitProgress;
+    internal static CrtImplementationDetails.Progress.State InitProgress;
     [FixedAddressValueType]
     internal static bool ProcessExitPending;
     [FixedAddressValueType]
-    internal static d.Progress.State ShutdownProgress;
+    internal static CrtImplementationDetails.Progress.State ShutdownProgress;
     [FixedAddressValueType]
     internal static int ExitRegistered;
     [FixedAddressValueType]
-    internal static d.Progress.State UnloadProgress;
+    internal static CrtImplementationDetails.Progress.State UnloadProgress;
     [FixedAddressValueType]
-    internal static d.Progress.State ThreadProgress;
+    internal static CrtImplementationDetails.Progress.State ThreadProgress;
     [FixedAddressValueType]
     internal static uint __exit_list_size_app_domain;
     [FixedAddressValueType]

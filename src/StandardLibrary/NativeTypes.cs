@@ -15,7 +15,7 @@ namespace StandardLibrary
 	[Microsoft.VisualC.MiscellaneousBits(64)]
 	[System.Runtime.CompilerServices.NativeCppClass]
 	[Microsoft.VisualC.DebugInfoInPDB]
-	internal struct ad
+	internal struct basic_string
 	{
 	}
 	/// <summary>

@@ -1,4 +1,4 @@
-namespace d
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// Start-up and exit bookkeeping types of the module (Module1.cs to Module1.8.cs).
