@@ -5,13 +5,13 @@ using System.Runtime.ConstrainedExecution;
 partial class Module1
     {
     /// <summary>
-    /// Writes one byte. Returns true only if a nonzero count was written.
+    /// Reads one byte. Returns true only if a nonzero count was read.
     /// </summary>
-    internal static unsafe bool WriteBoolValue(XSTREAMBASE* a, byte* val)
+    internal static unsafe bool ReadByteInto(XSTREAMBASE* a, byte* val)
         {
         return unchecked((byte)((ReadBytes(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
         }
-    internal static unsafe bool WriteSByteBoolValue(XSTREAMBASE* a, sbyte* val)
+    internal static unsafe bool ReadSByteInto(XSTREAMBASE* a, sbyte* val)
         {
         return unchecked((byte)((ReadBytes(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
         }

@@ -136,21 +136,21 @@ partial class Module1
         SwapOrder((byte*)&val, sizeof(T), bigEndian);
         return WriteBytes(a, &val, (uint)sizeof(T)) == (uint)sizeof(T);
         }
-    internal static unsafe byte WriteBoolValue(XSTREAMBASE* a)
+    internal static unsafe byte ReadByte(XSTREAMBASE* a)
         {
         byte val = 0;
-        WriteBoolValue(a, &val);
+        ReadByteInto(a, &val);
         return val;
         }
-    internal static unsafe sbyte WriteSByteBoolValue(XSTREAMBASE* a)
+    internal static unsafe sbyte ReadSByte(XSTREAMBASE* a)
         {
         sbyte val = 0;
-        WriteSByteBoolValue(a, &val);
+        ReadSByteInto(a, &val);
         return val;
         }
-    internal static unsafe bool ReadBoolValue(XSTREAMBASE* a)
+    internal static unsafe bool ReadBool(XSTREAMBASE* a)
         {
-        return WriteBoolValue(a) != 0;
+        return ReadByte(a) != 0;
         }
     internal static unsafe char ReadChar(XSTREAMBASE* a, bool bigEndian)
         {
@@ -398,7 +398,7 @@ partial class Module1
         switch (*(int*)a)
             {
             case 1: DeleteFileStreamW((FileStreamW*)a, 1u); break;
-            case 2: DeleteMemoryStream64Buffer((WideRecordOps*)a, 1u); break;
+            case 2: DeleteMemoryStream64((WideRecordOps*)a, 1u); break;
             case 3: DeleteMultiFileStreamW((MultiFileStreamW*)a, 1u); break;
             case 4: DeleteDeviceStream((DeviceStream*)a, 1u); break;
             }

@@ -80,9 +80,9 @@ partial class Module1
         {
         return true;
         }
-    internal static unsafe uint GetDeviceBlockSize(DeviceStream* a)
+    internal static unsafe uint GetDeviceType(DeviceStream* a)
         {
-        return 4u;
+        return XIO.XStreamType.DEV;
         }
     internal static unsafe ulong WriteDeviceBytes(DeviceStream* a, void* data, ulong len)
         {
@@ -228,9 +228,9 @@ partial class Module1
         {
         return true;
         }
-    internal static unsafe uint GetMemoryStream32Alignment(LargeRecordOps* a)
+    internal static unsafe uint GetMemoryStream32Type(LargeRecordOps* a)
         {
-        return 2u;
+        return XIO.XStreamType.Memory;
         }
     /// <summary>
     /// Returns the buffer base plus idx, with no bounds check. The caller must keep idx within the
@@ -300,9 +300,9 @@ partial class Module1
         {
         return true;
         }
-    internal static unsafe uint GetMemoryStream64Alignment(WideRecordOps* a)
+    internal static unsafe uint GetMemoryStream64Type(WideRecordOps* a)
         {
-        return 2u;
+        return XIO.XStreamType.Memory;
         }
     /// <summary>
     /// The index is cut to 32 bits before it is added, so only the low bits of idx take effect.
@@ -345,7 +345,7 @@ partial class Module1
             }
         return a;
         }
-    internal static unsafe void* DeleteMemoryStream32Buffer(LargeRecordOps* a, uint b)
+    internal static unsafe void* DeleteMemoryStream32(LargeRecordOps* a, uint b)
         {
         DestroyLargeRecord(a);
         if ((b & 1u) != 0u)
@@ -354,7 +354,7 @@ partial class Module1
             }
         return a;
         }
-    internal static unsafe void* DeleteMemoryStream64Buffer(WideRecordOps* a, uint b)
+    internal static unsafe void* DeleteMemoryStream64(WideRecordOps* a, uint b)
         {
         DestroyWideRecord(a);
         if ((b & 1u) != 0u)
@@ -418,11 +418,11 @@ partial class Module1
             *(int*)((byte*)a + 32) = 0;
             }
         }
-    internal static unsafe bool CanReadFileStreamA(FileStreamA* a)
+    internal static unsafe bool ReopenFileStreamA(FileStreamA* a)
         {
         return ReopenFileStreamA(a, ((*((byte*)a + 4) & 2) >> 1) != 0);
         }
-    internal static unsafe bool CanReadFileStreamW(FileStreamW* a)
+    internal static unsafe bool ReopenFileStreamW(FileStreamW* a)
         {
         return ReopenFileStreamW(a, ((*((byte*)a + 4) & 2) >> 1) != 0);
         }
@@ -778,9 +778,9 @@ partial class Module1
         {
         return GetFilePathLenW((char*)*(int*)((byte*)a + 36));
         }
-    internal static unsafe uint GetFileStreamBaseVersion(FileStreamBase* a)
+    internal static unsafe uint GetFileStreamBaseType(FileStreamBase* a)
         {
-        return 1u;
+        return XIO.XStreamType.FILE;
         }
     internal static unsafe bool IsFileStreamBaseReadable(FileStreamBase* a)
         {
@@ -806,7 +806,7 @@ partial class Module1
     /// Returns true only when the array is non-null and idx is less than its length. A null array
     /// gives false.
     /// </summary>
-    internal static bool IndexWithen(byte[] val, ulong idx)
+    internal static bool IndexWithin(byte[] val, ulong idx)
         {
         if (val != null && val.LongLength != -1)
             {
@@ -910,9 +910,9 @@ partial class Module1
         {
         return GetFilePathLenW((char*)*(int*)((byte*)a + 72));
         }
-    internal static unsafe uint GetMultiFileStreamVersion(MultiFileStreamBase* a)
+    internal static unsafe uint GetMultiFileStreamType(MultiFileStreamBase* a)
         {
-        return 3u;
+        return XIO.XStreamType.MULT;
         }
     internal static unsafe bool CanReadMultiFileStream(MultiFileStreamBase* a)
         {
@@ -995,8 +995,8 @@ partial class Module1
         return a;
         }
     /// <summary>
-    /// Keeps the low 4 flag bits and sets the mode nibble to 1. Any earlier mode is discarded. Null
-    /// is ignored.
+    /// Keeps the low 4 flag bits and sets the error nibble to Param (1). Any earlier error is
+    /// discarded. Null is ignored.
     /// </summary>
     internal static unsafe void SetParamError(XSTREAMBASE* val)
         {
@@ -1108,18 +1108,18 @@ partial class Module1
         {
         return false;
         }
-    internal static unsafe uint GetStreamBaseState(XSTREAMBASE* a)
+    internal static unsafe uint GetStreamBaseType(XSTREAMBASE* a)
         {
-        return 0u;
+        return XIO.XStreamType.NONE;
         }
     /// <summary>
-    /// The mode is the high nibble of the flag byte, as set by SetParamError.
+    /// The error is the high nibble of the flag byte, as set by SetParamError.
     /// </summary>
-    internal static unsafe byte GetStreamBaseMode(XSTREAMBASE* a)
+    internal static unsafe byte GetStreamBaseError(XSTREAMBASE* a)
         {
         return unchecked((byte)(*((byte*)a + 4) >> 4));
         }
-    internal static unsafe void ClearStreamBaseMode(XSTREAMBASE* a)
+    internal static unsafe void ClearStreamBaseError(XSTREAMBASE* a)
         {
         *((sbyte*)a + 4) = (sbyte)(*((byte*)a + 4) & 15);
         }

@@ -23,7 +23,7 @@ namespace XIO
 		public bool Reopen()
 		{
 			global::XSTREAMBASE* io = ioHandle;
-			return io != null ? Module1.CanReadFileStreamW((FileStreamW*)io) : false;
+			return io != null ? Module1.ReopenFileStreamW((FileStreamW*)io) : false;
 		}
 
 		/// <summary>

@@ -9,7 +9,7 @@ namespace XIO
 		/// </summary>
 		private void _init(ref byte[] arr, ulong idx, ulong len, XMemoryMode Flags)
 		{
-			if (!Module1.IndexWithen(arr, idx)) throw new System.ArgumentException("arr is null or idx lies outside it.", nameof(idx));
+			if (!Module1.IndexWithin(arr, idx)) throw new System.ArgumentException("arr is null or idx lies outside it.", nameof(idx));
 			len = System.Math.Min(len, (ulong)arr.LongLength - idx);
 			global::XSTREAMBASE* io = Module1.CreateStream(56u, XStreamType.Memory, (byte)Flags);
 			byte* buff;

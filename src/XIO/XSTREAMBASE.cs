@@ -103,7 +103,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.WriteBoolValue(io) : (byte)0;
+				return io != null ? Module1.ReadByte(io) : (byte)0;
 			}
 		}
 
@@ -112,7 +112,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.WriteSByteBoolValue(io) : (sbyte)0;
+				return io != null ? Module1.ReadSByte(io) : (sbyte)0;
 			}
 		}
 
@@ -122,7 +122,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.ReadBoolValue(io) : false;
+				return io != null ? Module1.ReadBool(io) : false;
 			}
 		}
 

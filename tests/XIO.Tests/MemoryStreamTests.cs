@@ -151,9 +151,9 @@ namespace XIO.Tests
 		{
 			Assert.ThrowsAny<ArgumentException>(() => new MemoryStream(null, 0, 1));
 			Assert.ThrowsAny<ArgumentException>(() => new MemoryStream(new byte[4], 4, 1));
-			Assert.False(Module1.IndexWithen(null, 0));
-			Assert.True(Module1.IndexWithen(new byte[3], 2));
-			Assert.False(Module1.IndexWithen(new byte[3], 3));
+			Assert.False(Module1.IndexWithin(null, 0));
+			Assert.True(Module1.IndexWithin(new byte[3], 2));
+			Assert.False(Module1.IndexWithin(new byte[3], 3));
 		}
 
 		[Fact]
@@ -163,8 +163,8 @@ namespace XIO.Tests
 			io[4] = 0x53;
 			Module1.SetParamError((global::XSTREAMBASE*)io);
 			Assert.Equal(0x13, io[4]);
-			Assert.Equal(IOError.Param, Module1.GetStreamBaseMode((global::XSTREAMBASE*)io));
-			Module1.ClearStreamBaseMode((global::XSTREAMBASE*)io);
+			Assert.Equal(IOError.Param, Module1.GetStreamBaseError((global::XSTREAMBASE*)io));
+			Module1.ClearStreamBaseError((global::XSTREAMBASE*)io);
 			Assert.Equal(0x03, io[4]);
 			Module1.SetParamError(null);
 
