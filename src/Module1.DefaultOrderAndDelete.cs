@@ -9,11 +9,11 @@ partial class Module1
     /// </summary>
     internal static unsafe bool ReadByteInto(XSTREAMBASE* a, byte* val)
         {
-        return unchecked((byte)((ReadBytes(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return ReadBytes(a, val, 1u) != 0u;
         }
     internal static unsafe bool ReadSByteInto(XSTREAMBASE* a, sbyte* val)
         {
-        return unchecked((byte)((ReadBytes(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return ReadBytes(a, val, 1u) != 0u;
         }
     /// <summary>
     /// Bit 0 of the flag byte at offset 4 is passed to every typed read and write below. Changing
@@ -96,22 +96,19 @@ partial class Module1
     /// </summary>
     internal static unsafe bool WriteByteFrom(XSTREAMBASE* a, byte* val)
         {
-        return unchecked((byte)((WriteBytes(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return WriteBytes(a, val, 1u) != 0u;
         }
     internal static unsafe bool WriteSByteFrom(XSTREAMBASE* a, sbyte* val)
         {
-        return unchecked((byte)((WriteBytes(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return WriteBytes(a, val, 1u) != 0u;
         }
     internal static unsafe bool WriteBoolFrom(XSTREAMBASE* a, bool* val)
         {
-        return unchecked((byte)((WriteBytes(a, (void*)val, 1u) == 0u ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return WriteBytes(a, val, 1u) != 0u;
         }
-    /// <summary>
-    /// The pointer is reinterpreted as ushort, so the bits are passed as they are.
-    /// </summary>
     internal static unsafe bool WriteCharFrom(XSTREAMBASE* a, char* val)
         {
-        return WriteCharFrom(a, unchecked((char)*(ushort*)val), (*((byte*)a + 4) & 1) != 0);
+        return WriteCharFrom(a, *val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool WriteShortFrom(XSTREAMBASE* a, short* val)
         {
@@ -125,13 +122,9 @@ partial class Module1
         {
         return WriteIntFrom(a, *val, (*((byte*)a + 4) & 1) != 0);
         }
-    /// <summary>
-    /// The signed value is reinterpreted as unsigned, so the bit pattern is unchanged. For example,
-    /// -1 becomes 4294967295.
-    /// </summary>
     internal static unsafe bool WriteUIntFrom(XSTREAMBASE* a, uint* val)
         {
-        return WriteUIntFrom(a, unchecked((uint)*(int*)val), (*((byte*)a + 4) & 1) != 0);
+        return WriteUIntFrom(a, *val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool WriteFloatFrom(XSTREAMBASE* a, float* val)
         {
@@ -141,12 +134,9 @@ partial class Module1
         {
         return WriteLongFrom(a, *val, (*((byte*)a + 4) & 1) != 0);
         }
-    /// <summary>
-    /// The 64-bit value is reinterpreted the same way, preserving all bits.
-    /// </summary>
     internal static unsafe bool WriteULongFrom(XSTREAMBASE* a, ulong* val)
         {
-        return WriteULongFrom(a, unchecked((ulong)*(long*)val), (*((byte*)a + 4) & 1) != 0);
+        return WriteULongFrom(a, *val, (*((byte*)a + 4) & 1) != 0);
         }
     internal static unsafe bool WriteDoubleFrom(XSTREAMBASE* a, double* val)
         {

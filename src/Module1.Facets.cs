@@ -33,7 +33,6 @@ internal unsafe partial class Module1
     internal static void _Fac_tidy_m()
         {
         bool flag = false;
-        int num = 0;
         System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
         try
             {
@@ -43,7 +42,7 @@ internal unsafe partial class Module1
                 }
             finally
                 {
-                AcquireLock(num);
+                AcquireLock(0);
                 flag = true;
                 }
             StandardLibrary._Fac_node* ptr;
@@ -60,7 +59,7 @@ internal unsafe partial class Module1
             {
             if (flag)
                 {
-                ReleaseLock(num);
+                ReleaseLock(0);
                 }
             }
         }

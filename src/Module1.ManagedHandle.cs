@@ -26,12 +26,12 @@ internal unsafe partial class Module1
     /// </summary>
     [DebuggerStepThrough] internal static void SetManagedHandleValue(object value)
         {
-        ManagedHandleSlot = (void*)null;
+        ManagedHandleSlot = null;
         StoreManagedHandle(value);
         }
     [DebuggerStepThrough] internal static bool HasManagedHandle()
         {
-        return unchecked((byte)(GetManagedHandleTarget() == null ? 0 : 1)) != 0;
+        return GetManagedHandleTarget() != null;
         }
     /// <summary>
     /// The first entry creates a fresh lock object and restarts the depth at 0. Every entry then
@@ -42,7 +42,7 @@ internal unsafe partial class Module1
         if (!HasManagedHandle())
             {
             object value = new object();
-            ManagedHandleSlot = (void*)null;
+            ManagedHandleSlot = null;
             StoreManagedHandle(value);
             LockDepth = 0;
             }
@@ -117,7 +117,7 @@ internal unsafe partial class Module1
     [DebuggerStepThrough] internal static int _initatexit_m()
         {
         int result = default;
-        if (EnsureManagedHandle() == true)
+        if (EnsureManagedHandle())
             {
             IntPtr buffer = Marshal.AllocHGlobal(128);
             __onexitbegin_m = (delegate*<void>*)_encode_pointer(buffer.ToPointer());
@@ -133,7 +133,7 @@ internal unsafe partial class Module1
     /// </summary>
     [DebuggerStepThrough] internal static int _initatexit_app_domain()
         {
-        if (EnsureManagedHandle() == true)
+        if (EnsureManagedHandle())
             {
             IntPtr buffer = Marshal.AllocHGlobal(128);
             __onexitbegin_app_domain = (delegate*<void>*)_encode_pointer(buffer.ToPointer());
@@ -152,10 +152,8 @@ internal unsafe partial class Module1
     /// </summary>
     [DebuggerStepThrough] internal static delegate*<void*> ResolveMethodPointer(delegate*<void*> methodToken)
         {
-        IntPtr fn = default;
-        RuntimeMethodHandle runtimeMethodHandle = default;
-        runtimeMethodHandle = GetCurrentModuleHandle().ResolveMethodHandle((int)(void*)methodToken);
-        fn = runtimeMethodHandle.GetFunctionPointer();
+        RuntimeMethodHandle runtimeMethodHandle = GetCurrentModuleHandle().ResolveMethodHandle((int)(void*)methodToken);
+        IntPtr fn = runtimeMethodHandle.GetFunctionPointer();
         return (delegate*<void*>)fn.ToPointer();
         }
     }

@@ -60,7 +60,7 @@ partial class Module1
     internal static unsafe void CloseFileStreamW(FileStreamW* a, bool releasePath)
         {
         ReleaseFileStreamBaseHandle((FileStreamBase*)a);
-        uint num = unchecked((uint)*(int*)((byte*)a + 36));
+        uint num = *(uint*)((byte*)a + 36);
         if (releasePath && num != 0u)
             {
             DeleteArray((void*)num);

@@ -14,7 +14,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static bool IsVcclritReasonSet()
         {
-        return unchecked((byte)(__native_vcclrit_reason != uint.MaxValue ? 1 : 0)) != 0;
+        return __native_vcclrit_reason != uint.MaxValue;
         }
     /// <summary>
     /// Returns true when no DllMain reason is set, or when a vcclrit reason is set, or when the
@@ -23,12 +23,10 @@ internal unsafe partial class Module1
     /// </summary>
     internal static bool IsShutdownPending()
         {
-        return unchecked(
-        (byte)(__native_dllmain_reason != uint.MaxValue ? 1 : 0) == 0
-        || (byte)(__native_vcclrit_reason != uint.MaxValue ? 1 : 0) != 0
-        || (byte)(__native_dllmain_reason == 1u ? 1 : 0) == 0
-        && (byte)(__native_dllmain_reason == 0u ? 1 : 0) == 0
-        ? 1 : 0) != 0;
+        return __native_dllmain_reason == uint.MaxValue
+        || __native_vcclrit_reason != uint.MaxValue
+        || __native_dllmain_reason != 1u
+        && __native_dllmain_reason != 0u;
         }
     /// <summary>
     /// The cookie argument is ignored. The method only keeps a constant alive and always returns 0.

@@ -13,7 +13,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static bool ShouldRunStartup()
         {
-        return unchecked((byte)((IsDllMainProcessAttach() && !StartupRan || IsVcclritReasonSet() && !NativeStarted && __native_startup_state == __enative_startup_state.__uninitialized) ? 1 : 0)) != 0;
+        return IsDllMainProcessAttach() && !StartupRan || IsVcclritReasonSet() && !NativeStarted && __native_startup_state == __enative_startup_state.__uninitialized;
         }
     internal static bool IsInitialized()
         {

@@ -11,13 +11,13 @@ partial class Module1
     internal static unsafe void CloseDeviceHandles(DeviceStream* a)
         {
         uint num;
-        uint num2 = unchecked((uint)*(int*)((byte*)a + 32));
+        uint num2 = *(uint*)((byte*)a + 32);
         if (num2 != 0u)
             {
             CloseHandle((void*)num2);
             *(int*)((byte*)a + 32) = 0;
             }
-        num = unchecked((uint)*(int*)((byte*)a + 48));
+        num = *(uint*)((byte*)a + 48);
         if (num != 0u)
             {
             DeleteArray((void*)num);
@@ -30,17 +30,17 @@ partial class Module1
     /// </summary>
     internal static unsafe bool OpenDeviceHandleMode(DeviceStream* a, bool Writable)
         {
-        DeviceStream* ptr = (DeviceStream*)((byte*)a + 8);
-        EnterCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
+        var section = (_RTL_CRITICAL_SECTION*)((byte*)a + 8);
+        EnterCriticalSection(section);
         if (*(int*)((byte*)a + 32) != 0)
             {
-            LeaveCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
+            LeaveCriticalSection(section);
             return true;
             }
-        uint num = unchecked((uint)*(int*)((byte*)a + 52));
+        uint num = *(uint*)((byte*)a + 52);
         if (num == 0u)
             {
-            LeaveCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
+            LeaveCriticalSection(section);
             return false;
             }
         *((sbyte*)a + 4) = unchecked((sbyte)(((Writable ? 1 : 0) << 1 ^ *((byte*)a + 4)) & 2 ^ *((byte*)a + 4)));
@@ -54,8 +54,8 @@ partial class Module1
             {
             *(int*)((byte*)a + 32) = 0;
             }
-        LeaveCriticalSection((_RTL_CRITICAL_SECTION*)ptr);
-        return (byte)(*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0;
+        LeaveCriticalSection(section);
+        return *(int*)((byte*)a + 32) != 0;
         }
     /// <summary>
     /// Reopens using the writable bit already stored in the flags.
@@ -93,7 +93,7 @@ partial class Module1
     /// </summary>
     internal static unsafe ulong GetDeviceLength(DeviceStream* a)
         {
-        return unchecked((ulong)*(long*)((byte*)a + 40));
+        return *(ulong*)((byte*)a + 40);
         }
     internal static unsafe void SeekPlainStream32(SeekStreamOps* a, long loc, byte seekType)
         {
@@ -123,19 +123,19 @@ partial class Module1
     /// </summary>
     internal static unsafe ulong ReadReader32(RecordOps* a, void* buff, ulong* len)
         {
-        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        uint num = *(uint*)((byte*)a + 32);
         if (num != 0u)
             {
-            return ReadSource(num, buff, unchecked((ulong)(*len)));
+            return ReadSource(num, buff, *len);
             }
         return 0uL;
         }
     internal static unsafe ulong ReadReader32Alternate(RecordOps* a, void* buff, ulong* len)
         {
-        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        uint num = *(uint*)((byte*)a + 32);
         if (num != 0u)
             {
-            return ReadSource(num, buff, unchecked((ulong)(*len)));
+            return ReadSource(num, buff, *len);
             }
         return 0uL;
         }
@@ -145,23 +145,23 @@ partial class Module1
         }
     internal static unsafe bool IsFileStream32Open(FileStream32* a)
         {
-        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return *(int*)((byte*)a + 32) != 0;
         }
     internal static unsafe ulong ReadReader64(RecordRefOps* a, void* buff, ulong* len)
         {
-        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        uint num = *(uint*)((byte*)a + 32);
         if (num != 0u)
             {
-            return ReadSource(num, buff, unchecked((ulong)(*len)));
+            return ReadSource(num, buff, *len);
             }
         return 0uL;
         }
     internal static unsafe ulong ReadReader64Alternate(RecordRefOps* a, void* buff, ulong* len)
         {
-        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        uint num = *(uint*)((byte*)a + 32);
         if (num != 0u)
             {
-            return ReadSource(num, buff, unchecked((ulong)(*len)));
+            return ReadSource(num, buff, *len);
             }
         return 0uL;
         }
@@ -171,23 +171,23 @@ partial class Module1
         }
     internal static unsafe bool IsFileStream64Open(FileStream64* a)
         {
-        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return *(int*)((byte*)a + 32) != 0;
         }
     internal static unsafe bool IsWriter64Open(Writer64* a)
         {
-        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return *(int*)((byte*)a + 32) != 0;
         }
     internal static unsafe bool IsWriter32Open(Writer32* a)
         {
-        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return *(int*)((byte*)a + 32) != 0;
         }
     internal static unsafe uint GetMemoryStream32Size(LargeRecordOps* a)
         {
-        return unchecked((uint)*(int*)((byte*)a + 40));
+        return *(uint*)((byte*)a + 40);
         }
     internal static unsafe uint GetMemoryStream32Position(LargeRecordOps* a)
         {
-        return unchecked((uint)*(int*)((byte*)a + 36));
+        return *(uint*)((byte*)a + 36);
         }
     internal static unsafe void SeekMemoryStream32(LargeRecordOps* a, long Pos, byte SeekType)
         {
@@ -198,7 +198,7 @@ partial class Module1
     /// </summary>
     internal static unsafe void ReleaseMemoryStream32Buffer(LargeRecordOps* a)
         {
-        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        uint num = *(uint*)((byte*)a + 32);
         if (num != 0u)
             {
             if ((*((byte*)a + 4) & 2) != 0)
@@ -214,7 +214,7 @@ partial class Module1
         }
     internal static unsafe bool IsMemoryStream32Open(LargeRecordOps* a)
         {
-        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return *(int*)((byte*)a + 32) != 0;
         }
     internal static unsafe bool CanReadMemoryStream32(LargeRecordOps* a)
         {
@@ -250,15 +250,15 @@ partial class Module1
         }
     internal static unsafe bool IsSink32Open(Sink32* a)
         {
-        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return *(int*)((byte*)a + 32) != 0;
         }
     internal static unsafe ulong GetMemoryStream64Position(WideRecordOps* a)
         {
-        return unchecked((ulong)*(long*)((byte*)a + 48));
+        return *(ulong*)((byte*)a + 48);
         }
     internal static unsafe ulong GetMemoryStream64Length(WideRecordOps* a)
         {
-        return unchecked((ulong)*(long*)((byte*)a + 40));
+        return *(ulong*)((byte*)a + 40);
         }
     /// <summary>
     /// SeekType is C's SEEK_SET 0, SEEK_CUR 1, SEEK_END 2. Seek has checked that the target lies
@@ -286,7 +286,7 @@ partial class Module1
         }
     internal static unsafe bool IsMemoryStream64Open(WideRecordOps* a)
         {
-        return unchecked((byte)((*(long*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return *(long*)((byte*)a + 32) != 0;
         }
     internal static unsafe bool CanReadMemoryStream64(WideRecordOps* a)
         {
@@ -321,11 +321,11 @@ partial class Module1
         }
     internal static unsafe bool IsSink64Open(Sink64* a)
         {
-        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return *(int*)((byte*)a + 32) != 0;
         }
     internal static unsafe bool IsBuffered64Open(Buffered64* a)
         {
-        return unchecked((byte)((*(int*)((byte*)a + 32) == 0 ? 0 : 1) != 0 ? 1 : 0)) != 0;
+        return *(int*)((byte*)a + 32) != 0;
         }
     internal static unsafe void* DeleteReader32(RecordOps* a, uint b)
         {
@@ -411,7 +411,7 @@ partial class Module1
     /// </summary>
     internal static unsafe void ReleaseFileStreamBaseHandle(FileStreamBase* a)
         {
-        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        uint num = *(uint*)((byte*)a + 32);
         if (num != 0u)
             {
             fclose((_iobuf*)num);
@@ -810,8 +810,7 @@ partial class Module1
         {
         if (val != null && val.LongLength != -1)
             {
-            int inRange = (idx < (ulong)val.LongLength) ? 1 : 0;
-            return (byte)inRange != 0;
+            return idx < (ulong)val.LongLength;
             }
         return false;
         }
@@ -861,7 +860,7 @@ partial class Module1
     internal static unsafe void ReleaseMultiFileStreamA(MultiFileStreamA* a)
         {
         CloseMultiFilePart((MultiFileStreamBase*)a);
-        uint num = unchecked((uint)*(int*)((byte*)a + 72));
+        uint num = *(uint*)((byte*)a + 72);
         if (num != 0u)
             {
             DeleteArray((void*)num);
@@ -871,7 +870,7 @@ partial class Module1
     internal static unsafe void ReleaseMultiFileStreamW(MultiFileStreamW* a)
         {
         CloseMultiFilePart((MultiFileStreamBase*)a);
-        uint num = unchecked((uint)*(int*)((byte*)a + 72));
+        uint num = *(uint*)((byte*)a + 72);
         if (num != 0u)
             {
             DeleteArray((void*)num);
@@ -940,9 +939,9 @@ partial class Module1
             {
             return (ulong*)((byte*)a + 40);
             }
-        MultiFileStreamBase* ptr = (MultiFileStreamBase*)((byte*)a + 40);
-        *(long*)ptr = 0L;
-        return (ulong*)ptr;
+        var ptr = (ulong*)((byte*)a + 40);
+        *ptr = 0uL;
+        return ptr;
         }
     /// <summary>
     /// Same rule for the file count at offset 48, which OpenMultiFileStreamW writes.
@@ -953,13 +952,13 @@ partial class Module1
             {
             return (ulong*)((byte*)a + 48);
             }
-        MultiFileStreamBase* ptr = (MultiFileStreamBase*)((byte*)a + 48);
-        *(long*)ptr = 0L;
-        return (ulong*)ptr;
+        var ptr = (ulong*)((byte*)a + 48);
+        *ptr = 0uL;
+        return ptr;
         }
     internal static unsafe ulong GetMultiFileStreamLength(MultiFileStreamBase* a)
         {
-        return unchecked((ulong)*(long*)((byte*)a + 56));
+        return *(ulong*)((byte*)a + 56);
         }
     internal static unsafe void SwapBytes(byte* a, byte* b)
         {
@@ -1016,8 +1015,8 @@ partial class Module1
     /// </summary>
     internal static unsafe ulong WStrToStr(char* str, sbyte* buff, ulong blen)
         {
-        // A zero blen, a blen of 4294967295, or a null argument all return ulong.MaxValue.
-        if (str != null && buff != null && blen != 0 && blen != 4294967295u)
+        // A zero blen, a blen of uint.MaxValue, or a null argument all return ulong.MaxValue.
+        if (str != null && buff != null && blen != 0 && blen != uint.MaxValue)
             {
             ushort num;
             char* ptr = str;
@@ -1057,7 +1056,7 @@ partial class Module1
     /// </summary>
     internal static unsafe ulong StrToWStr(sbyte* str, char* buff, ulong blen)
         {
-        if (str != null && buff != null && blen != 0 && blen != 4294967295u)
+        if (str != null && buff != null && blen != 0 && blen != uint.MaxValue)
             {
             ulong num2;
             sbyte* ptr = str;
@@ -1137,7 +1136,7 @@ partial class Module1
     internal static unsafe uint GetReaderBase32Size(TEATHER32* a)
         {
         ulong num;
-        uint num2 = unchecked((uint)*(int*)((byte*)a + 32));
+        uint num2 = *(uint*)((byte*)a + 32);
         if (num2 != 0u)
             {
             num = GetSourceLength32(num2);
@@ -1146,7 +1145,7 @@ partial class Module1
             {
             num = 0uL;
             }
-        if (num > 4294967295u)
+        if (num > uint.MaxValue)
             {
             return uint.MaxValue;
             }
@@ -1159,21 +1158,21 @@ partial class Module1
     internal static unsafe uint GetReaderBase32Remaining(TEATHER32* a)
         {
         ulong num;
-        uint num2 = unchecked((uint)*(int*)((byte*)a + 32));
+        uint num2 = *(uint*)((byte*)a + 32);
         if (num2 == 0u)
             {
             return uint.MaxValue;
             }
         num = GetSourceRemaining32(num2);
-        if (num > 4294967295u)
+        if (num > uint.MaxValue)
             {
-            num = 4294967295uL;
+            num = uint.MaxValue;
             }
         return unchecked((uint)num);
         }
     internal static unsafe ulong GetReaderBase64Size(TEATHER64* a)
         {
-        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        uint num = *(uint*)((byte*)a + 32);
         if (num != 0u)
             {
             return GetSourceLength64(num);
@@ -1185,7 +1184,7 @@ partial class Module1
     /// </summary>
     internal static unsafe ulong GetReaderBase64Remaining(TEATHER64* a)
         {
-        uint num = unchecked((uint)*(int*)((byte*)a + 32));
+        uint num = *(uint*)((byte*)a + 32);
         if (num != 0u)
             {
             return GetSourceRemaining64(num);

@@ -54,20 +54,20 @@ internal unsafe partial class Module1
     /// </summary>
     internal static bool IsDllMainReasonSet()
         {
-        return unchecked((byte)(__native_dllmain_reason != uint.MaxValue ? 1 : 0)) != 0;
+        return __native_dllmain_reason != uint.MaxValue;
         }
     /// <summary>
     /// A reason of 1 is the process-attach notification.
     /// </summary>
     internal static bool IsDllMainProcessAttach()
         {
-        return unchecked((byte)(__native_dllmain_reason == 1u ? 1 : 0)) != 0;
+        return __native_dllmain_reason == 1u;
         }
     /// <summary>
     /// A reason of 0 is the process-detach notification.
     /// </summary>
     internal static bool IsDllMainProcessDetach()
         {
-        return unchecked((byte)(__native_dllmain_reason == 0u ? 1 : 0)) != 0;
+        return __native_dllmain_reason == 0u;
         }
     }
