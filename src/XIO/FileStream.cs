@@ -88,15 +88,12 @@ namespace XIO
 		{
 			get
 			{
-				char* wchar_tPtr;
-				{
-					global::XSTREAMBASE* io = ioHandle;
-					if (io == null) return null;
-					wchar_tPtr = (char*)*((uint*)io + 9);
-				}
+				global::XSTREAMBASE* io = ioHandle;
+				if (io == null) return null;
+				var path = (char*)*((uint*)io + 9);
 
-				var len = (uint)Module1.GetFilePathLenW(wchar_tPtr);
-				return new string(wchar_tPtr, 0, (int)len);
+				var len = Module1.GetFilePathLenW(path);
+				return new string(path, 0, (int)len);
 			}
 		}
 	}

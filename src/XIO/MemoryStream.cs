@@ -14,23 +14,23 @@ namespace XIO
 		/// </summary>
 		public MemoryStream(byte[] arr, ulong idx, ulong len, XMemoryMode Flags)
 		{
-			var pX = false;
+			var initialized = false;
 			try {
 				_init(ref arr, idx, len, Flags);
-				pX = true;
+				initialized = true;
 			} finally {
-				if (!pX) base.Dispose(true);
+				if (!initialized) base.Dispose(true);
 			}
 		}
 
 		public MemoryStream(byte[] arr, ulong idx, ulong len)
 		{
-			var pX = false;
+			var initialized = false;
 			try {
 				_init(ref arr, idx, len, XMemoryMode.Little);
-				pX = true;
+				initialized = true;
 			} finally {
-				if (!pX) base.Dispose(true);
+				if (!initialized) base.Dispose(true);
 			}
 		}
 
@@ -39,12 +39,12 @@ namespace XIO
 		/// </summary>
 		public MemoryStream(byte[] arr, ulong len, XMemoryMode Flags)
 		{
-			var pX = false;
+			var initialized = false;
 			try {
 				_init(ref arr, 0, len, Flags);
-				pX = true;
+				initialized = true;
 			} finally {
-				if (!pX) base.Dispose(true);
+				if (!initialized) base.Dispose(true);
 			}
 		}
 
@@ -74,18 +74,14 @@ namespace XIO
 		{
 			get
 			{
-				STREAM64* p;
-				{
-					global::XSTREAMBASE* io = ioHandle;
-					if (io == null) return (uint)0;
-					p = (STREAM64*)io;
-				}
+				global::XSTREAMBASE* io = ioHandle;
+				if (io == null) return (uint)0;
 
-				if (Module1.GetExtent64((SeekStream64Ops*)p) >= uint.MaxValue)
+				if (Module1.GetExtent64((SeekStream64Ops*)io) >= uint.MaxValue)
 				{
 					return uint.MaxValue;
 				}
-				else return (uint)Module1.GetExtent64((SeekStream64Ops*)p);
+				else return (uint)Module1.GetExtent64((SeekStream64Ops*)io);
 			}
 		}
 

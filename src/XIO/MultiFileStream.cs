@@ -71,21 +71,17 @@ namespace XIO
 		{
 			get
 			{
-				char* wchar_tPtr;
-				{
-					global::XSTREAMBASE* io = ioHandle;
-					if (io == null) return null;
-					wchar_tPtr = (char*)*((uint*)io + 18);
-				}
+				global::XSTREAMBASE* io = ioHandle;
+				if (io == null) return null;
+				var path = (char*)*((uint*)io + 18);
 
-				var len = (uint)Module1.GetFilePathLenW(wchar_tPtr);
-				return new string(wchar_tPtr, 0, (int)len);
+				var len = Module1.GetFilePathLenW(path);
+				return new string(path, 0, (int)len);
 			}
 		}
 
 		/// <summary>
-		/// Reads a 64-bit value through a pointer that the native helper returns, and reinterprets
-		/// it as unsigned.
+		/// Reads the 64-bit value that the native helper points to.
 		/// </summary>
 		public ulong PartitionSize
 		{
@@ -94,7 +90,7 @@ namespace XIO
 				unsafe
 				{
 					global::XSTREAMBASE* io = ioHandle;
-					return io != null ? (ulong)(*(long*)Module1.GetMultiFileStreamSizePointer((MultiFileStreamBase*)io)) : (ulong)0;
+					return io != null ? *Module1.GetMultiFileStreamSizePointer((MultiFileStreamBase*)io) : (ulong)0;
 				}
 			}
 		}
@@ -106,7 +102,7 @@ namespace XIO
 				unsafe
 				{
 					global::XSTREAMBASE* io = ioHandle;
-					return io != null ? (ulong)(*(long*)Module1.GetMultiFileStreamCountPointer((MultiFileStreamBase*)io)) : (ulong)0;
+					return io != null ? *Module1.GetMultiFileStreamCountPointer((MultiFileStreamBase*)io) : (ulong)0;
 				}
 			}
 		}

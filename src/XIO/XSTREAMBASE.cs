@@ -26,7 +26,7 @@ namespace XIO
 				global::XSTREAMBASE* io = ioHandle;
 				// Only bit 0 is tested, so the error bits in the same byte do not affect the
 				// result.
-				return io != null ? (*((sbyte*)io + 4) & (sbyte)1) != 0 : false;
+				return io != null ? (*((sbyte*)io + 4) & 1) != 0 : false;
 			}
 			[param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 			set
@@ -147,7 +147,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.ReadShort(io, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : (short)0;
+				return io != null ? Module1.ReadShort(io, (*((sbyte*)io + 4) & 1) != 0) : (short)0;
 			}
 		}
 
@@ -165,7 +165,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.ReadUShort(io, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : (ushort)0;
+				return io != null ? Module1.ReadUShort(io, (*((sbyte*)io + 4) & 1) != 0) : (ushort)0;
 			}
 		}
 
@@ -185,7 +185,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.ReadChar(io, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : (char)0;
+				return io != null ? Module1.ReadChar(io, (*((sbyte*)io + 4) & 1) != 0) : (char)0;
 			}
 		}
 
@@ -203,7 +203,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.ReadInt(io, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : 0;
+				return io != null ? Module1.ReadInt(io, (*((sbyte*)io + 4) & 1) != 0) : 0;
 			}
 		}
 
@@ -221,7 +221,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.ReadUInt(io, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : (uint)0;
+				return io != null ? Module1.ReadUInt(io, (*((sbyte*)io + 4) & 1) != 0) : (uint)0;
 			}
 		}
 
@@ -239,7 +239,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.ReadFloat(io, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : (float)0;
+				return io != null ? Module1.ReadFloat(io, (*((sbyte*)io + 4) & 1) != 0) : (float)0;
 			}
 		}
 
@@ -257,7 +257,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.ReadLong(io, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : (long)0;
+				return io != null ? Module1.ReadLong(io, (*((sbyte*)io + 4) & 1) != 0) : (long)0;
 			}
 		}
 
@@ -275,7 +275,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.ReadULong(io, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : (ulong)0;
+				return io != null ? Module1.ReadULong(io, (*((sbyte*)io + 4) & 1) != 0) : (ulong)0;
 			}
 		}
 
@@ -293,7 +293,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.ReadDouble(io, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : 0;
+				return io != null ? Module1.ReadDouble(io, (*((sbyte*)io + 4) & 1) != 0) : 0;
 			}
 		}
 
@@ -316,7 +316,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.WriteDoubleFrom(io, val, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : false;
+				return io != null ? Module1.WriteDoubleFrom(io, val, (*((sbyte*)io + 4) & 1) != 0) : false;
 			}
 		}
 
@@ -336,7 +336,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.WriteULongFrom(io, val, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : false;
+				return io != null ? Module1.WriteULongFrom(io, val, (*((sbyte*)io + 4) & 1) != 0) : false;
 			}
 		}
 
@@ -356,7 +356,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.WriteLongFrom(io, val, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : false;
+				return io != null ? Module1.WriteLongFrom(io, val, (*((sbyte*)io + 4) & 1) != 0) : false;
 			}
 		}
 
@@ -376,7 +376,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.WriteFloatFrom(io, val, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : false;
+				return io != null ? Module1.WriteFloatFrom(io, val, (*((sbyte*)io + 4) & 1) != 0) : false;
 			}
 		}
 
@@ -396,7 +396,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.WriteUIntFrom(io, val, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : false;
+				return io != null ? Module1.WriteUIntFrom(io, val, (*((sbyte*)io + 4) & 1) != 0) : false;
 			}
 		}
 
@@ -416,7 +416,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.WriteIntFrom(io, val, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : false;
+				return io != null ? Module1.WriteIntFrom(io, val, (*((sbyte*)io + 4) & 1) != 0) : false;
 			}
 		}
 
@@ -436,7 +436,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.WriteCharFrom(io, val, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : false;
+				return io != null ? Module1.WriteCharFrom(io, val, (*((sbyte*)io + 4) & 1) != 0) : false;
 			}
 		}
 
@@ -456,7 +456,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.WriteUShortFrom(io, val, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : false;
+				return io != null ? Module1.WriteUShortFrom(io, val, (*((sbyte*)io + 4) & 1) != 0) : false;
 			}
 		}
 
@@ -476,7 +476,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.WriteShortFrom(io, val, (*((sbyte*)io + 4) & (sbyte)1) != (sbyte)0) : false;
+				return io != null ? Module1.WriteShortFrom(io, val, (*((sbyte*)io + 4) & 1) != 0) : false;
 			}
 		}
 
@@ -500,7 +500,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? (uint)Module1.FillBlock(io, len, (byte)0) : (uint)0;
+				return io != null ? (uint)Module1.FillBlock(io, len, 0) : (uint)0;
 			}
 		}
 
@@ -521,7 +521,7 @@ namespace XIO
 			unsafe
 			{
 				global::XSTREAMBASE* io = ioHandle;
-				return io != null ? Module1.FillBlock(io, len, (byte)0) : (ulong)0;
+				return io != null ? Module1.FillBlock(io, len, 0) : (ulong)0;
 			}
 		}
 
@@ -536,7 +536,7 @@ namespace XIO
 
 		public void Dispose()
 		{
-			Dispose((bool)true);
+			Dispose(true);
 			// Finalization is suppressed only after cleanup has run.
 			System.GC.SuppressFinalize(this);
 		}
