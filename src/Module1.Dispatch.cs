@@ -33,7 +33,7 @@ partial class Module1
     /// </summary>
     internal static unsafe bool IsStreamOpen(XSTREAMBASE* a)
         {
-        return *(int*)a == 2 ? IsMemoryStream64Open((WideRecordOps*)a) : *(int*)((byte*)a + 32) != 0;
+        return *(uint*)a == XIO.XStreamType.Memory ? IsMemoryStream64Open((WideRecordOps*)a) : *(int*)((byte*)a + 32) != 0;
         }
     /// <summary>
     /// The raw read and write of every kind. A closed stream sets Invalid, a write to a read-only
@@ -48,7 +48,7 @@ partial class Module1
             return 0uL;
             }
         // Memory streams are always writable: there flag bit 1 marks an owned buffer.
-        if (write && kind != 2 && (*((byte*)a + 4) & 2) == 0)
+        if (write && kind != XIO.XStreamType.Memory && (*((byte*)a + 4) & 2) == 0)
             {
             SetError(a, XIO.IOError.Write);
             return 0uL;
@@ -388,7 +388,7 @@ partial class Module1
     /// </summary>
     internal static unsafe void FlushStream(XSTREAMBASE* a)
         {
-        if ((*(int*)a == 1 || *(int*)a == 3) && *(int*)((byte*)a + 32) != 0)
+        if ((*(uint*)a == XIO.XStreamType.FILE || *(uint*)a == XIO.XStreamType.MULT) && *(int*)((byte*)a + 32) != 0)
             {
             fflush((_iobuf*)*(int*)((byte*)a + 32));
             }

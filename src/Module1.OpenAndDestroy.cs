@@ -127,7 +127,7 @@ partial class Module1
     internal static unsafe FileStreamW* OpenFileStreamW(string FileName, XIO.XFileMode Mode)
         {
         bool writable = (Mode & (XIO.XFileMode.OpenRW | XIO.XFileMode.Create)) != 0;
-        var a = (FileStreamW*)CreateStream(40u, XIO.XStreamType.FILE, (byte)((byte)(Mode & XIO.XFileMode.Big) | (writable ? 2 : 0)));
+        var a = (FileStreamW*)CreateStream((uint)sizeof(FileStreamW), XIO.XStreamType.FILE, (byte)((byte)(Mode & XIO.XFileMode.Big) | (writable ? 2 : 0)));
         char* path = CopyPathW(FileName);
         *(int*)((byte*)a + 36) = (int)path;
         if ((Mode & XIO.XFileMode.Create) != 0)
@@ -192,7 +192,7 @@ partial class Module1
     /// </summary>
     internal static unsafe MultiFileStreamW* OpenMultiFileStreamW(string FileName, XIO.XIOFlags Flags)
         {
-        var a = (MultiFileStreamW*)CreateStream(76u, XIO.XStreamType.MULT, (byte)Flags);
+        var a = (MultiFileStreamW*)CreateStream((uint)sizeof(MultiFileStreamW), XIO.XStreamType.MULT, (byte)Flags);
         var b = (MultiFileStreamBase*)a;
         *(int*)((byte*)a + 72) = (int)CopyPathW(FileName);
         uint count = 0u;
@@ -297,7 +297,7 @@ partial class Module1
     /// </summary>
     internal static unsafe DeviceStream* OpenDeviceStream(string DeviceName, XIO.XIOFlags Flags)
         {
-        var a = (DeviceStream*)CreateStream(56u, XIO.XStreamType.DEV, (byte)Flags);
+        var a = (DeviceStream*)CreateStream((uint)sizeof(DeviceStream), XIO.XStreamType.DEV, (byte)Flags);
         var path = (sbyte*)@new((uint)DeviceName.Length + 1u);
         fixed (char* name = DeviceName)
             {

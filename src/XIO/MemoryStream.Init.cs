@@ -11,7 +11,7 @@ namespace XIO
 		{
 			if (!Module1.IndexWithin(arr, idx)) throw new System.ArgumentException("arr is null or idx lies outside it.", nameof(idx));
 			len = System.Math.Min(len, (ulong)arr.LongLength - idx);
-			global::XSTREAMBASE* io = Module1.CreateStream(56u, XStreamType.Memory, (byte)Flags);
+			global::XSTREAMBASE* io = Module1.CreateStream((uint)sizeof(WideRecordOps), XStreamType.Memory, (byte)Flags);
 			byte* buff;
 			if ((Flags & XMemoryMode.Copy) != 0)
 			{
