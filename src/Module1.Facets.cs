@@ -32,7 +32,7 @@ internal unsafe partial class Module1
     /// </summary>
     internal static void _Fac_tidy_m()
         {
-        bool flag = false;
+        bool locked = false;
         System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
         try
             {
@@ -43,21 +43,21 @@ internal unsafe partial class Module1
             finally
                 {
                 AcquireLock(0);
-                flag = true;
+                locked = true;
                 }
-            StandardLibrary._Fac_node* ptr;
+            StandardLibrary._Fac_node* current;
             while (FacetListHead != null)
                 {
                 // The next link is read before the node is freed. Reading it afterwards would
                 // touch freed memory.
-                ptr = FacetListHead;
+                current = FacetListHead;
                 FacetListHead = (StandardLibrary._Fac_node*)*(int*)FacetListHead;
-                FreeFacNode(ptr, 1u);
+                FreeFacNode(current, 1u);
                 }
             }
         finally
             {
-            if (flag)
+            if (locked)
                 {
                 ReleaseLock(0);
                 }
@@ -88,7 +88,7 @@ internal unsafe partial class Module1
             }
         // The node is 8 bytes: the next pointer plus the facet pointer, matching InitFacNode.
         var node = (StandardLibrary._Fac_node*)@new(8u);
-        bool flag = false;
+        bool constructed = false;
         StandardLibrary._Fac_node* result;
         try
             {
@@ -104,12 +104,12 @@ internal unsafe partial class Module1
                 {
                 result = null;
                 }
-            flag = true;
+            constructed = true;
             }
         finally
             {
             // The node is deleted only if the body did not complete.
-            if (!flag)
+            if (!constructed)
                 {
                 delete(node);
                 }

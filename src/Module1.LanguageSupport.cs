@@ -44,9 +44,9 @@ internal unsafe partial class Module1
             {
             // The decrement is taken before the callback, so only the caller that brings the count
             // to zero runs ShutdownRuntime.
-            bool flag = System.Threading.Interlocked.Decrement(ref LanguageSupportLoads) == 0;
+            bool lastLoad = System.Threading.Interlocked.Decrement(ref LanguageSupportLoads) == 0;
             _app_exit_callback();
-            if (flag)
+            if (lastLoad)
                 {
                 ShutdownRuntime(null);
                 }
@@ -61,9 +61,9 @@ internal unsafe partial class Module1
         {
         try
             {
-            bool flag = System.Threading.Interlocked.Decrement(ref LanguageSupportLoads) == 0;
+            bool lastLoad = System.Threading.Interlocked.Decrement(ref LanguageSupportLoads) == 0;
             RunAppExitCallback();
-            if (flag)
+            if (lastLoad)
                 {
                 ShutdownRuntime(null);
                 }
@@ -81,7 +81,7 @@ internal unsafe partial class Module1
     [DebuggerStepThrough] [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     internal static void LoadLanguageSupport(CrtImplementationDetails.LanguageSupport* a)
         {
-        bool flag = false;
+        bool referenceTaken = false;
         System.Runtime.CompilerServices.RuntimeHelpers.PrepareConstrainedRegions();
         try
             {
@@ -93,13 +93,13 @@ internal unsafe partial class Module1
             finally
                 {
                 System.Threading.Interlocked.Increment(ref LanguageSupportLoads);
-                flag = true;
+                referenceTaken = true;
                 }
             RunStartup(a);
             }
         catch (System.Exception exception)
             {
-            if (flag)
+            if (referenceTaken)
                 {
                 CleanupAfterLoadFailure(a, exception);
                 }
@@ -137,8 +137,8 @@ internal unsafe partial class Module1
     [DebuggerStepThrough] internal static void FreeGcHandle(GcHandleSlot* a)
         {
         var handlePointer = new IntPtr(*(int*)a);
-        GCHandle gCHandle = (GCHandle)handlePointer;
-        gCHandle.Free();
+        GCHandle handle = (GCHandle)handlePointer;
+        handle.Free();
         *(int*)a = 0;
         }
     /// <summary>
@@ -147,8 +147,8 @@ internal unsafe partial class Module1
     [DebuggerStepThrough] internal static GcHandleSlot* SetHandleMessage(GcHandleSlot* a, string MessageString)
         {
         var handlePointer = new IntPtr(*(int*)a);
-        GCHandle gCHandle = (GCHandle)handlePointer;
-        gCHandle.Target = MessageString;
+        GCHandle handle = (GCHandle)handlePointer;
+        handle.Target = MessageString;
         return a;
         }
     /// <summary>
@@ -157,7 +157,7 @@ internal unsafe partial class Module1
     internal static string GetHandleMessage(GcHandleSlot* a)
         {
         var handlePointer = new IntPtr(*(int*)a);
-        GCHandle gCHandle = (GCHandle)handlePointer;
-        return (string)gCHandle.Target;
+        GCHandle handle = (GCHandle)handlePointer;
+        return (string)handle.Target;
         }
     }

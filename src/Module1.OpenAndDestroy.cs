@@ -60,10 +60,10 @@ partial class Module1
     internal static unsafe void CloseFileStreamW(FileStreamW* a, bool releasePath)
         {
         ReleaseFileStreamBaseHandle((FileStreamBase*)a);
-        uint num = *(uint*)((byte*)a + 36);
-        if (releasePath && num != 0u)
+        uint path = *(uint*)((byte*)a + 36);
+        if (releasePath && path != 0u)
             {
-            DeleteArray((void*)num);
+            DeleteArray((void*)path);
             *(int*)((byte*)a + 36) = 0;
             }
         }

@@ -10,17 +10,17 @@ partial class Module1
     /// </summary>
     internal static unsafe void CloseDeviceHandles(DeviceStream* a)
         {
-        uint num;
-        uint num2 = *(uint*)((byte*)a + 32);
-        if (num2 != 0u)
+        uint buffer;
+        uint handle = *(uint*)((byte*)a + 32);
+        if (handle != 0u)
             {
-            CloseHandle((void*)num2);
+            CloseHandle((void*)handle);
             *(int*)((byte*)a + 32) = 0;
             }
-        num = *(uint*)((byte*)a + 48);
-        if (num != 0u)
+        buffer = *(uint*)((byte*)a + 48);
+        if (buffer != 0u)
             {
-            DeleteArray((void*)num);
+            DeleteArray((void*)buffer);
             *(int*)((byte*)a + 48) = 0;
             }
         }
@@ -37,8 +37,8 @@ partial class Module1
             LeaveCriticalSection(section);
             return true;
             }
-        uint num = *(uint*)((byte*)a + 52);
-        if (num == 0u)
+        uint path = *(uint*)((byte*)a + 52);
+        if (path == 0u)
             {
             LeaveCriticalSection(section);
             return false;
@@ -47,7 +47,7 @@ partial class Module1
         // GENERIC_READ, plus GENERIC_WRITE when writable. Shared for reading only, and opened only
         // if the target already exists.
         uint dwDesiredAccess = (!Writable ? 0x80000000u : 0xC0000000u);
-        *(int*)((byte*)a + 32) = unchecked((int)CreateFileA((sbyte*)num, dwDesiredAccess, 1u, null, 3u, 2684354624u, null));
+        *(int*)((byte*)a + 32) = unchecked((int)CreateFileA((sbyte*)path, dwDesiredAccess, 1u, null, 3u, 2684354624u, null));
         // CreateFileA signals failure with -1. The slot is set to 0 so that 0 alone means "no
         // handle" everywhere else.
         if (*(int*)((byte*)a + 32) == -1)
@@ -123,19 +123,19 @@ partial class Module1
     /// </summary>
     internal static unsafe ulong ReadReader32(RecordOps* a, void* buff, ulong* len)
         {
-        uint num = *(uint*)((byte*)a + 32);
-        if (num != 0u)
+        uint source = *(uint*)((byte*)a + 32);
+        if (source != 0u)
             {
-            return ReadSource(num, buff, *len);
+            return ReadSource(source, buff, *len);
             }
         return 0uL;
         }
     internal static unsafe ulong ReadReader32Alternate(RecordOps* a, void* buff, ulong* len)
         {
-        uint num = *(uint*)((byte*)a + 32);
-        if (num != 0u)
+        uint source = *(uint*)((byte*)a + 32);
+        if (source != 0u)
             {
-            return ReadSource(num, buff, *len);
+            return ReadSource(source, buff, *len);
             }
         return 0uL;
         }
@@ -149,19 +149,19 @@ partial class Module1
         }
     internal static unsafe ulong ReadReader64(RecordRefOps* a, void* buff, ulong* len)
         {
-        uint num = *(uint*)((byte*)a + 32);
-        if (num != 0u)
+        uint source = *(uint*)((byte*)a + 32);
+        if (source != 0u)
             {
-            return ReadSource(num, buff, *len);
+            return ReadSource(source, buff, *len);
             }
         return 0uL;
         }
     internal static unsafe ulong ReadReader64Alternate(RecordRefOps* a, void* buff, ulong* len)
         {
-        uint num = *(uint*)((byte*)a + 32);
-        if (num != 0u)
+        uint source = *(uint*)((byte*)a + 32);
+        if (source != 0u)
             {
-            return ReadSource(num, buff, *len);
+            return ReadSource(source, buff, *len);
             }
         return 0uL;
         }
@@ -198,12 +198,12 @@ partial class Module1
     /// </summary>
     internal static unsafe void ReleaseMemoryStream32Buffer(LargeRecordOps* a)
         {
-        uint num = *(uint*)((byte*)a + 32);
-        if (num != 0u)
+        uint buffer = *(uint*)((byte*)a + 32);
+        if (buffer != 0u)
             {
             if ((*((byte*)a + 4) & 2) != 0)
                 {
-                free((void*)num);
+                free((void*)buffer);
                 }
             *(int*)((byte*)a + 32) = 0;
             }
@@ -270,12 +270,12 @@ partial class Module1
         }
     internal static unsafe void ReleaseMemoryStream64Buffer(WideRecordOps* a)
         {
-        void* num = *(void**)((byte*)a + 32);
-        if (num != null)
+        void* buffer = *(void**)((byte*)a + 32);
+        if (buffer != null)
             {
             if ((*((byte*)a + 4) & 2) != 0)
                 {
-                free(num);
+                free(buffer);
                 }
             *(void**)((byte*)a + 32) = null;
             }
@@ -411,10 +411,10 @@ partial class Module1
     /// </summary>
     internal static unsafe void ReleaseFileStreamBaseHandle(FileStreamBase* a)
         {
-        uint num = *(uint*)((byte*)a + 32);
-        if (num != 0u)
+        uint file = *(uint*)((byte*)a + 32);
+        if (file != 0u)
             {
-            fclose((_iobuf*)num);
+            fclose((_iobuf*)file);
             *(int*)((byte*)a + 32) = 0;
             }
         }
@@ -437,43 +437,43 @@ partial class Module1
             {
             return null;
             }
-        uint num;
-        sbyte b;
-        sbyte* ptr = file;
+        uint idx;
+        sbyte c;
+        sbyte* end = file;
         if (*file != 0)
             {
             do
                 {
-                ptr++;
+                end++;
                 }
-            while (*ptr != 0);
+            while (*end != 0);
             }
-        num = unchecked((uint)(ptr - file));
-        if (num == 0u)
+        idx = unchecked((uint)(end - file));
+        if (idx == 0u)
             {
             return file;
             }
-        num--;
-        b = file[num];
+        idx--;
+        c = file[idx];
         // Steps over one trailing separator so that "dir/" is not treated as an empty name.
-        if ((b == 47 || b == 92) && num != 0u)
+        if ((c == 47 || c == 92) && idx != 0u)
             {
-            num--;
+            idx--;
             }
-        uint result = num;
-        b = file[num];
-        if (b != 47)
+        uint result = idx;
+        c = file[idx];
+        if (c != 47)
             {
-            while (b != 92)
+            while (c != 92)
                 {
-                result = num;
-                if (num == 0u)
+                result = idx;
+                if (idx == 0u)
                     {
                     break;
                     }
-                num--;
-                b = file[num];
-                if (b == 47)
+                idx--;
+                c = file[idx];
+                if (c == 47)
                     {
                     break;
                     }
@@ -492,47 +492,47 @@ partial class Module1
             {
             return null;
             }
-        sbyte b;
-        uint num;
-        uint num2;
-        sbyte* ptr = file;
+        sbyte c;
+        uint idx;
+        uint len;
+        sbyte* end = file;
         if (*file != 0)
             {
             do
                 {
-                ptr++;
+                end++;
                 }
-            while (*ptr != 0);
+            while (*end != 0);
             }
-        num2 = unchecked((uint)(ptr - file));
-        if (num2 == 0u)
+        len = unchecked((uint)(end - file));
+        if (len == 0u)
             {
             return file;
             }
-        num = num2 - 1u;
-        b = file[num];
-        if (b != 47)
+        idx = len - 1u;
+        c = file[idx];
+        if (c != 47)
             {
             do
                 {
-                if (b == 92)
+                if (c == 92)
                     {
                     break;
                     }
-                if (b == 46)
+                if (c == 46)
                     {
-                    return file + num;
+                    return file + idx;
                     }
-                if (num == 0u)
+                if (idx == 0u)
                     {
                     break;
                     }
-                num--;
-                b = file[num];
+                idx--;
+                c = file[idx];
                 }
-            while (b != 47);
+            while (c != 47);
             }
-        return file + num2;
+        return file + len;
         }
     /// <summary>
     /// Same scan as GetFileNameA, but returns the index where the name starts. That index is the
@@ -544,42 +544,42 @@ partial class Module1
             {
             return 0u;
             }
-        uint num;
-        sbyte b;
-        sbyte* ptr = file;
+        uint idx;
+        sbyte c;
+        sbyte* end = file;
         if (*file != 0)
             {
             do
                 {
-                ptr++;
+                end++;
                 }
-            while (*ptr != 0);
+            while (*end != 0);
             }
-        num = unchecked((uint)(ptr - file));
-        if (num == 0u)
+        idx = unchecked((uint)(end - file));
+        if (idx == 0u)
             {
             return 0u;
             }
-        num--;
-        b = file[num];
-        if ((b == 47 || b == 92) && num != 0u)
+        idx--;
+        c = file[idx];
+        if ((c == 47 || c == 92) && idx != 0u)
             {
-            num--;
+            idx--;
             }
-        uint result = num;
-        b = file[num];
-        if (b != 47)
+        uint result = idx;
+        c = file[idx];
+        if (c != 47)
             {
-            while (b != 92)
+            while (c != 92)
                 {
-                result = num;
-                if (num == 0u)
+                result = idx;
+                if (idx == 0u)
                     {
                     break;
                     }
-                num--;
-                b = file[num];
-                if (b == 47)
+                idx--;
+                c = file[idx];
+                if (c == 47)
                     {
                     break;
                     }
@@ -596,42 +596,42 @@ partial class Module1
             {
             return null;
             }
-        uint num;
-        ushort b;
-        char* ptr = file;
+        uint idx;
+        ushort c;
+        char* end = file;
         if (*file != 0)
             {
             do
                 {
-                ptr++;
+                end++;
                 }
-            while (*ptr != 0);
+            while (*end != 0);
             }
-        num = unchecked((uint)(ptr - file));
-        if (num == 0u)
+        idx = unchecked((uint)(end - file));
+        if (idx == 0u)
             {
             return file;
             }
-        num--;
-        b = file[num];
-        if ((b == 47 || b == 92) && num != 0u)
+        idx--;
+        c = file[idx];
+        if ((c == 47 || c == 92) && idx != 0u)
             {
-            num--;
+            idx--;
             }
-        uint result = num;
-        b = file[num];
-        if (b != 47)
+        uint result = idx;
+        c = file[idx];
+        if (c != 47)
             {
-            while (b != 92)
+            while (c != 92)
                 {
-                result = num;
-                if (num == 0u)
+                result = idx;
+                if (idx == 0u)
                     {
                     break;
                     }
-                num--;
-                b = file[num];
-                if (b == 47)
+                idx--;
+                c = file[idx];
+                if (c == 47)
                     {
                     break;
                     }
@@ -648,47 +648,47 @@ partial class Module1
             {
             return null;
             }
-        ushort b;
-        uint num;
-        uint num2;
-        char* ptr = file;
+        ushort c;
+        uint idx;
+        uint len;
+        char* end = file;
         if (*file != 0)
             {
             do
                 {
-                ptr++;
+                end++;
                 }
-            while (*ptr != 0);
+            while (*end != 0);
             }
-        num2 = unchecked((uint)(ptr - file));
-        if (num2 == 0u)
+        len = unchecked((uint)(end - file));
+        if (len == 0u)
             {
             return file;
             }
-        num = num2 - 1u;
-        b = file[num];
-        if (b != 47)
+        idx = len - 1u;
+        c = file[idx];
+        if (c != 47)
             {
             do
                 {
-                if (b == 92)
+                if (c == 92)
                     {
                     break;
                     }
-                if (b == 46)
+                if (c == 46)
                     {
-                    return file + num;
+                    return file + idx;
                     }
-                if (num == 0u)
+                if (idx == 0u)
                     {
                     break;
                     }
-                num--;
-                b = file[num];
+                idx--;
+                c = file[idx];
                 }
-            while (b != 47);
+            while (c != 47);
             }
-        return file + num2;
+        return file + len;
         }
     /// <summary>
     /// Wide-character copy of GetFilePathLenA.
@@ -699,42 +699,42 @@ partial class Module1
             {
             return 0u;
             }
-        uint num;
-        ushort b;
-        char* ptr = file;
+        uint idx;
+        ushort c;
+        char* end = file;
         if (*file != 0)
             {
             do
                 {
-                ptr++;
+                end++;
                 }
-            while (*ptr != 0);
+            while (*end != 0);
             }
-        num = unchecked((uint)(ptr - file));
-        if (num == 0u)
+        idx = unchecked((uint)(end - file));
+        if (idx == 0u)
             {
             return 0u;
             }
-        num--;
-        b = file[num];
-        if ((b == 47 || b == 92) && num != 0u)
+        idx--;
+        c = file[idx];
+        if ((c == 47 || c == 92) && idx != 0u)
             {
-            num--;
+            idx--;
             }
-        uint result = num;
-        b = file[num];
-        if (b != 47)
+        uint result = idx;
+        c = file[idx];
+        if (c != 47)
             {
-            while (b != 92)
+            while (c != 92)
                 {
-                result = num;
-                if (num == 0u)
+                result = idx;
+                if (idx == 0u)
                     {
                     break;
                     }
-                num--;
-                b = file[num];
-                if (b == 47)
+                idx--;
+                c = file[idx];
+                if (c == 47)
                     {
                     break;
                     }
@@ -860,20 +860,20 @@ partial class Module1
     internal static unsafe void ReleaseMultiFileStreamA(MultiFileStreamA* a)
         {
         CloseMultiFilePart((MultiFileStreamBase*)a);
-        uint num = *(uint*)((byte*)a + 72);
-        if (num != 0u)
+        uint path = *(uint*)((byte*)a + 72);
+        if (path != 0u)
             {
-            DeleteArray((void*)num);
+            DeleteArray((void*)path);
             *(int*)((byte*)a + 72) = 0;
             }
         }
     internal static unsafe void ReleaseMultiFileStreamW(MultiFileStreamW* a)
         {
         CloseMultiFilePart((MultiFileStreamBase*)a);
-        uint num = *(uint*)((byte*)a + 72);
-        if (num != 0u)
+        uint path = *(uint*)((byte*)a + 72);
+        if (path != 0u)
             {
-            DeleteArray((void*)num);
+            DeleteArray((void*)path);
             *(int*)((byte*)a + 72) = 0;
             }
         }
@@ -962,9 +962,9 @@ partial class Module1
         }
     internal static unsafe void SwapBytes(byte* a, byte* b)
         {
-        byte b2 = *a;
+        byte t = *a;
         *a = *b;
-        *b = b2;
+        *b = t;
         }
     /// <summary>
     /// The temporary must not alias a or b, or the swap loses a value.
@@ -1018,35 +1018,35 @@ partial class Module1
         // A zero blen, a blen of uint.MaxValue, or a null argument all return ulong.MaxValue.
         if (str != null && buff != null && blen != 0 && blen != uint.MaxValue)
             {
-            ushort num;
-            char* ptr = str;
+            ushort c;
+            char* end = str;
             if (*str != 0)
                 {
                 do
                     {
-                    ptr++;
+                    end++;
                     }
-                while (*ptr != 0);
+                while (*end != 0);
                 }
-            ulong num3 = unchecked((ulong)(ptr - str));
-            num3 = ((num3 >= blen) ? (blen - 1) : num3);
-            ulong num4 = 0uL;
-            if (num4 < num3)
+            ulong len = unchecked((ulong)(end - str));
+            len = ((len >= blen) ? (blen - 1) : len);
+            ulong i = 0uL;
+            if (i < len)
                 {
                 do
                     {
-                    num = str[num4];
-                    if (num > 255)
+                    c = str[i];
+                    if (c > 255)
                         {
                         return ulong.MaxValue;
                         }
-                    buff[num4] = unchecked((sbyte)num);
-                    num4++;
+                    buff[i] = unchecked((sbyte)c);
+                    i++;
                     }
-                while (num4 < num3);
+                while (i < len);
                 }
-            buff[num4] = 0;
-            return num4 + 1;
+            buff[i] = 0;
+            return i + 1;
             }
         return ulong.MaxValue;
         }
@@ -1058,30 +1058,30 @@ partial class Module1
         {
         if (str != null && buff != null && blen != 0 && blen != uint.MaxValue)
             {
-            ulong num2;
-            sbyte* ptr = str;
+            ulong len;
+            sbyte* end = str;
             if (*str != 0)
                 {
                 do
                     {
-                    ptr++;
+                    end++;
                     }
-                while (*ptr != 0);
+                while (*end != 0);
                 }
-            num2 = unchecked((ulong)(ptr - str));
-            num2 = ((num2 >= blen) ? (blen - 1) : num2);
-            ulong num3 = 0uL;
-            if (num3 < num2)
+            len = unchecked((ulong)(end - str));
+            len = ((len >= blen) ? (blen - 1) : len);
+            ulong i = 0uL;
+            if (i < len)
                 {
                 do
                     {
-                    buff[num3] = unchecked((char)(ushort)str[num3]);
-                    num3++;
+                    buff[i] = unchecked((char)(ushort)str[i]);
+                    i++;
                     }
-                while (num3 < num2);
+                while (i < len);
                 }
-            buff[num3] = '\0';
-            return num3 + 1;
+            buff[i] = '\0';
+            return i + 1;
             }
         return ulong.MaxValue;
         }
@@ -1135,21 +1135,21 @@ partial class Module1
     /// </summary>
     internal static unsafe uint GetReaderBase32Size(TEATHER32* a)
         {
-        ulong num;
-        uint num2 = *(uint*)((byte*)a + 32);
-        if (num2 != 0u)
+        ulong size;
+        uint source = *(uint*)((byte*)a + 32);
+        if (source != 0u)
             {
-            num = GetSourceLength32(num2);
+            size = GetSourceLength32(source);
             }
         else
             {
-            num = 0uL;
+            size = 0uL;
             }
-        if (num > uint.MaxValue)
+        if (size > uint.MaxValue)
             {
             return uint.MaxValue;
             }
-        return unchecked((uint)num);
+        return unchecked((uint)size);
         }
     /// <summary>
     /// With no handle, this returns uint.MaxValue, not 0. Values above 32 bits are clamped to
@@ -1157,25 +1157,25 @@ partial class Module1
     /// </summary>
     internal static unsafe uint GetReaderBase32Remaining(TEATHER32* a)
         {
-        ulong num;
-        uint num2 = *(uint*)((byte*)a + 32);
-        if (num2 == 0u)
+        ulong left;
+        uint source = *(uint*)((byte*)a + 32);
+        if (source == 0u)
             {
             return uint.MaxValue;
             }
-        num = GetSourceRemaining32(num2);
-        if (num > uint.MaxValue)
+        left = GetSourceRemaining32(source);
+        if (left > uint.MaxValue)
             {
-            num = uint.MaxValue;
+            left = uint.MaxValue;
             }
-        return unchecked((uint)num);
+        return unchecked((uint)left);
         }
     internal static unsafe ulong GetReaderBase64Size(TEATHER64* a)
         {
-        uint num = *(uint*)((byte*)a + 32);
-        if (num != 0u)
+        uint source = *(uint*)((byte*)a + 32);
+        if (source != 0u)
             {
-            return GetSourceLength64(num);
+            return GetSourceLength64(source);
             }
         return 0uL;
         }
@@ -1184,10 +1184,10 @@ partial class Module1
     /// </summary>
     internal static unsafe ulong GetReaderBase64Remaining(TEATHER64* a)
         {
-        uint num = *(uint*)((byte*)a + 32);
-        if (num != 0u)
+        uint source = *(uint*)((byte*)a + 32);
+        if (source != 0u)
             {
-            return GetSourceRemaining64(num);
+            return GetSourceRemaining64(source);
             }
         return ulong.MaxValue;
         }
