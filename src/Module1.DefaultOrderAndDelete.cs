@@ -164,8 +164,8 @@ partial class Module1
         DestroyStream((XSTREAMBASE*)a);
         }
     /// <summary>
-    /// The Assign* methods copy only what AssignStreamBase copies. Some variants also copy the 4-byte field at
-    /// offset 32.
+    /// The Assign* methods copy only what AssignStreamBase copies. Some variants also copy the
+    /// 4-byte field at offset 32.
     /// </summary>
     internal static unsafe SeekStreamOps* AssignPlainStream32(SeekStreamOps* a, SeekStreamOps* b)
         {
@@ -413,8 +413,8 @@ partial class Module1
         return a;
         }
     /// <summary>
-    /// CopyDeviceToFile is called with either a progress counter or a control flag, never both. The other
-    /// argument is null.
+    /// CopyDeviceToFile is called with either a progress counter or a control flag, never both. The
+    /// other argument is null.
     /// </summary>
     internal static unsafe ulong CopyDeviceToSBytePath(DeviceStream* a, sbyte* outLocation, ulong* progress)
         {

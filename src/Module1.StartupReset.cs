@@ -52,8 +52,8 @@ internal unsafe partial class Module1
         InitProgress = CrtImplementationDetails.Progress.State.NotInUse;
         }
     /// <summary>
-    /// Stores the failure text in the handle slot before calling InitializeDefaultDomain(). Any load-exception path that
-    /// reads the slot then reports this text.
+    /// Stores the failure text in the handle slot before calling InitializeDefaultDomain(). Any
+    /// load-exception path that reads the slot then reports this text.
     /// </summary>
     internal static void ReportAppDomainInitFailure(CrtImplementationDetails.LanguageSupport* a)
         {
