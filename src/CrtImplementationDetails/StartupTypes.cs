@@ -1,7 +1,7 @@
 namespace CrtImplementationDetails
 {
 	/// <summary>
-	/// Start-up and exit bookkeeping types of the module (Module1.cs to Module1.8.cs).
+	/// Start-up and exit bookkeeping types of the module.
 	/// </summary>
 	internal class Progress
 	{
